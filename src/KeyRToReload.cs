@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class KeyRToReload : MonoBehaviour {
+
+	public void Update () {
+	}
+}
