@@ -5,10 +5,14 @@ using System;
 
 public partial class GameScript : MonoBehaviour {
 
+		public virtual IEnumerator PutOnBodyPart() { return new di(this).GetEnumerator(); }
 		internal sealed partial class di : Boo.Lang.GenericGenerator<object>
 		{
+			internal GameScript uj; public di(GameScript self_) { uj = self_; }
+			public override System.Collections.Generic.IEnumerator<object> GetEnumerator() { return new GameScript.di.dj(uj); }
 			internal sealed partial class dj : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 			{
+				internal string uk; internal int ul; internal int um; internal GameScript un; public dj(GameScript self_) { un = self_; }
 				public override bool MoveNext()
 				{
 					if (_state == 1)
@@ -839,6 +843,8 @@ public partial class GameScript : MonoBehaviour {
 					wz = go;
 					xa = self_;
 				}
+				internal System.Collections.IEnumerator xb; // runs OilDrain, whose states it copies
+				public override bool MoveNext() { if (xb == null) xb = xa.OilDrain(wz); return xb.MoveNext() && Yield(1, (UnityEngine.WaitForSeconds)xb.Current); }
 			}
 		}
 	}

@@ -72,7 +72,7 @@ public class RealReflection : MonoBehaviour
 			this.cam = gameObject.camera;
 			// The culling mask always leaves out this object's own layer, plus a fixed set of
 			// further layers.
-			this.cam.cullingMask = ~(1 << ((Component)((Component)this.transform).gameObject).layer | 2048 | 2097152 | 65536 | 131072 | 8388608);
+			this.cam.cullingMask = ~(1 << ((Component)this.transform).gameObject.layer | 2048 | 2097152 | 65536 | 131072 | 8388608);
 			this.cam.farClipPlane = 50f;
 			this.cam.clearFlags = Camera.main.clearFlags;
 			this.cam.backgroundColor = Camera.main.backgroundColor;

@@ -1,0 +1,42 @@
+// The host's entry points for the program and the tests: a fresh world at scene 0, one driver command at a time.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Host
+{
+	/// <summary>The folder example/scenes, found walking up from the program or the current folder.</summary>
+	public static string ScenesDir
+	{
+		get
+		{
+			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				{
+					string s = Path.Combine(d.FullName, "example", "scenes");
+					if (File.Exists(Path.Combine(s, "build.txt"))) return s;
+				}
+			throw new DirectoryNotFoundException("example/scenes/build.txt not found");
+		}
+	}
+
+	/// <summary>A fresh world: Engine.Reset, the scenes of build.txt registered in order, scene 0 loaded, one frame run.</summary>
+	public static void Start()
+	{
+		Engine.Reset();
+		string dir = ScenesDir;
+		foreach (string raw in File.ReadAllLines(Path.Combine(dir, "build.txt")))
+		{
+			string name = raw.Trim();
+			if (name.Length > 0 && !name.StartsWith("#")) Engine.RegisterScene(name, Path.Combine(dir, name + ".txt"));
+		}
+		Application.LoadLevel(0);
+		Engine.Step();
+	}
+
+	/// <summary>Runs one driver command and returns what it prints.</summary>
+	public static string Run(string commandLine) { return Driver.Run(commandLine); }
+
+	/// <summary>What the 'screen' command prints.</summary>
+	public static string Screen() { return NguiDriver.Run("screen", "") ?? ""; }
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+using HighlightingSystem;
+
+/// <summary>
+/// Something in the garage that the player can point at and click (a car panel, a door, a
+/// machine). Raycast finds it under the screen centre, asks SetMouseOver(true) every frame it is
+/// pointed at and hands its type ("#hood", "#engine", ...) to GameScript. The highlight lasts
+/// while it is pointed at; a dummy IO (car body, details) is never highlighted.
+/// </summary>
+[System.Serializable]
+public class InteractiveObject : MonoBehaviour
+{
+	public string type = string.Empty;
+	public bool on = true;
+	public float distanceMod = 1f;
+
+	private bool dummy;
+	private bool mouseOver;
+	private bool mouseOverThisFrame;
+	private Shader[] backupShaders = new Shader[0];
+
+	public virtual void Awake()
+	{
+		BackupShaders();
+	}
+
+	public void SetDummyIO(bool b)
+	{
+		dummy = b;
+	}
+
+	public void SetMouseOver(bool b)
+	{
+		mouseOverThisFrame = b;
+		mouseOver = b && !dummy;
+	}
+
+	public virtual void LateUpdate()
+	{
+		// not pointed at this frame: the highlight goes off
+		if (!mouseOverThisFrame) mouseOver = false;
+		mouseOverThisFrame = false;
+	}
+
+	/// <summary>Turns the highlight off.</summary>
+	public void HOOff()
+	{
+		mouseOver = false;
+		mouseOverThisFrame = false;
+	}
+
+	/// <summary>Lets the highlighter pick up changed materials.</summary>
+	public void ReinitMaterials()
+	{
+		Highlighter h = GetComponent(typeof(Highlighter)) as Highlighter;
+		if (h) h.ReinitMaterials();
+	}
+
+	public void SetLayerRecursively(int layer)
+	{
+		foreach (Transform t in GetComponentsInChildren(typeof(Transform), true)) t.gameObject.layer = layer;
+	}
+
+	/// <summary>Keeps the shaders of the object's materials, to be put back by ReplaceShader(false).</summary>
+	public void BackupShaders()
+	{
+		if (!renderer) return;
+		Material[] mats = renderer.materials;
+		backupShaders = new Shader[mats.Length];
+		for (int i = 0; i < mats.Length; i++) backupShaders[i] = mats[i].shader;
+	}
+
+	/// <summary>true: the unmounted look (silhouette shader); false: the kept shaders.</summary>
+	public void ReplaceShader(bool b)
+	{
+		if (!renderer) return;
+		Material[] mats = renderer.materials;
+		for (int i = 0; i < mats.Length; i++)
+		{
+			if (b) mats[i].shader = Shader.Find("Cg silhouette enhancement");
+			else if (i < backupShaders.Length) mats[i].shader = backupShaders[i];
+		}
+	}
+}

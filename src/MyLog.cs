@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The developer console switch (DevButton): switchConsole turns it on and off. The stand-in has
+/// no console to draw, so only the state is kept and logged.
+/// </summary>
+[System.Serializable]
+public class MyLog : MonoBehaviour
+{
+	private static bool showConsole;
+
+	public static void switchConsole()
+	{
+		showConsole = !showConsole;
+		Debug.Log("console " + (showConsole ? "on" : "off"));
+	}
+}

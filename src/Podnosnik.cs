@@ -1,0 +1,90 @@
+using UnityEngine;
+
+/// <summary>
+/// The car lifter, on the transform of a garage place (places 0 and 1). Position 0 is down, 1 is
+/// up. Up() and Down() send it there over time; the lifter (this transform, with its model) moves
+/// by riseHeight, and the car connected by CarLoader.PlaceAtPosition rides with it. A car can only
+/// be put on it when it is all the way down.
+/// </summary>
+[System.Serializable]
+public class Podnosnik : MonoBehaviour
+{
+	private float riseHeight = 1.5f;
+	private float speed = 0.5f;
+
+	private int pos;
+	private float rise;
+	private float downY;
+	private CarLoader car;
+	private float carOffsetY;
+
+	public virtual void Awake()
+	{
+		downY = transform.position.y;
+	}
+
+	public bool isUp()
+	{
+		return pos == 1 && rise >= riseHeight;
+	}
+
+	public bool CanAcceptCar()
+	{
+		return pos == 0 && rise <= 0;
+	}
+
+	public void ConnectCar(CarLoader carLoader)
+	{
+		car = carLoader;
+		carOffsetY = car.GetRootPosition().y - transform.position.y;
+	}
+
+	public void DisconnectCar()
+	{
+		car = null;
+	}
+
+	public int GetPosForSave()
+	{
+		return pos;
+	}
+
+	/// <summary>Puts the lifter at a saved position at once.</summary>
+	public void InstantSet(int p)
+	{
+		pos = p;
+		rise = pos * riseHeight;
+		Apply();
+	}
+
+	public void Up()
+	{
+		pos = 1;
+	}
+
+	public void Down()
+	{
+		pos = 0;
+	}
+
+	public virtual void Update()
+	{
+		float target = pos * riseHeight;
+		if (rise == target) return;
+		rise = HelpClass.FloatGoTo(rise, target, speed);
+		Apply();
+	}
+
+	private void Apply()
+	{
+		Vector3 p = transform.position;
+		p.y = downY + rise;
+		transform.position = p;
+		if (car != null && car.GetRoot())
+		{
+			Vector3 c = car.GetRootPosition();
+			c.y = p.y + carOffsetY;
+			car.GetRootTranform().position = c;
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Short money pop-ups in the garage: a label shown for two seconds. The coroutines are started
+/// by the caller (StartCoroutine(PopUpSystem.Get().MoneyReceived(price))).
+/// </summary>
+[System.Serializable]
+public class PopUpSystem : MonoBehaviour
+{
+	private static PopUpSystem m_Instance;
+
+	public UILabel label;
+
+	public static PopUpSystem Get()
+	{
+		if (m_Instance == null)
+		{
+			m_Instance = (PopUpSystem)FindObjectOfType(typeof(PopUpSystem));
+			if (m_Instance == null)
+				m_Instance = (PopUpSystem)new GameObject("PopUpSystem").AddComponent(typeof(PopUpSystem));
+		}
+		return m_Instance;
+	}
+
+	public virtual void Awake()
+	{
+		if (!label)
+		{
+			GameObject go = new GameObject("PopUpLabel");
+			go.transform.parent = transform;
+			label = (UILabel)go.AddComponent(typeof(UILabel));
+		}
+		label.gameObject.SetActive(false);
+	}
+
+	public IEnumerator MoneyReceived(int money)
+	{
+		return Show("+" + money);
+	}
+
+	/// <summary>The fine for spilt oil (GameScript takes 100).</summary>
+	public IEnumerator OilClean()
+	{
+		return Show("-100");
+	}
+
+	public IEnumerator OilRefillCost(int cost)
+	{
+		return Show("-" + cost);
+	}
+
+	private IEnumerator Show(string text)
+	{
+		label.text = text;
+		label.gameObject.SetActive(true);
+		yield return new WaitForSeconds(2f);
+		if (label.text == text) label.gameObject.SetActive(false);
+	}
+}

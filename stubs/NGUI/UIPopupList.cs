@@ -1,0 +1,38 @@
+// Stand-in for the NGUI interface kit (UIPopupList): a list of items and the chosen one; a change is sent to the receiver.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIPopupList : MonoBehaviour
+{
+	public List<string> items = new List<string>();
+	public float textScale = 0f;
+	public GameObject eventReceiver;
+	public string functionName = "OnSelectionChange";
+
+	[SerializeField] string mSelection = "";
+
+	// Any text is taken; a changed selection sends functionName(selection) to eventReceiver.
+	public string selection
+	{
+		get { return mSelection; }
+		set
+		{
+			if (mSelection == value) return;
+			mSelection = value;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+				eventReceiver.SendMessage(functionName, mSelection, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	// Index of the selection among the items, -1 when it is none of them.
+	public int GetItemIndex
+	{
+		get { return items.IndexOf(mSelection); }
+	}
+
+	// An index outside the items leaves the selection as it is.
+	public void SetItemByIndex(int index)
+	{
+		if (index >= 0 && index < items.Count) selection = items[index];
+	}
+}

@@ -1,0 +1,51 @@
+// Stand-in for the UnityEngine engine API (Application): paths, level loading, quit.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public sealed class Application
+	{
+		/// <summary>env GAME_DATA, else the repo's data/ (found walking up from the program or the current folder).</summary>
+		public static string dataPath
+		{
+			get
+			{
+				string env = Environment.GetEnvironmentVariable("GAME_DATA");
+				if (!string.IsNullOrEmpty(env)) return env;
+				foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+					for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+						if (Directory.Exists(Path.Combine(d.FullName, "data")) && Directory.Exists(Path.Combine(d.FullName, "src")))
+							return Path.Combine(d.FullName, "data");
+				return Path.Combine(Directory.GetCurrentDirectory(), "data");
+			}
+		}
+
+		/// <summary>env GAME_SAVE, else a folder under the system temp folder.</summary>
+		public static string persistentDataPath
+		{
+			get
+			{
+				string env = Environment.GetEnvironmentVariable("GAME_SAVE");
+				string p = !string.IsNullOrEmpty(env) ? env : Path.Combine(Path.GetTempPath(), "game-save");
+				Directory.CreateDirectory(p);
+				return p;
+			}
+		}
+
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+
+		public static int loadedLevel { get { return Engine.loadedLevel; } }
+		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
+		public static bool isLoadingLevel { get { return Engine.isLoading || Engine.pendingLevel >= 0; } }
+
+		public static void LoadLevel(int index) { Engine.RequestLoad(index, false); }
+		public static void LoadLevel(string name) { Engine.RequestLoad(Engine.SceneIndex(name), false); }
+		public static void LoadLevelAdditive(int index) { Engine.RequestLoad(index, true); }
+		public static void LoadLevelAdditive(string name) { Engine.RequestLoad(Engine.SceneIndex(name), true); }
+		public static AsyncOperation LoadLevelAsync(int index) { return Engine.RequestLoad(index, false); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(Engine.SceneIndex(name), false); }
+
+		public static void Quit() { Engine.QuitRequested = true; }
+	}
+}

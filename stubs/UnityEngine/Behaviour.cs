@@ -1,0 +1,20 @@
+// Stand-in for the UnityEngine engine API (Behaviour): a component that can be enabled and disabled.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		internal bool m_enabled = true;
+
+		public bool enabled
+		{
+			get { return m_enabled; }
+			set
+			{
+				if (m_enabled == value) return;
+				m_enabled = value;
+				MonoBehaviour mb = this as MonoBehaviour;
+				if (mb != null && !ReferenceEquals(m_go, null)) Engine.UpdateState(mb);
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the UnityEngine engine API (Light): keeps its values, lights nothing.
+namespace UnityEngine
+{
+    public class Light : Behaviour
+    {
+        public Color color = Color.white;
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the UnityEngine engine API (MonoBehaviour): scripts, coroutines, Invoke.
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		// Life-cycle state kept by Engine.
+		internal bool awoken, isOn, started, startQueued;
+
+		public bool useGUILayout = true;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator e = Engine.CallMethod(this, methodName, value, true) as IEnumerator;
+			if (e == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			return Engine.StartCoroutine(this, e, methodName);
+		}
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
+
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+}
