@@ -5,20 +5,8 @@ using UnityEngine;
 
 public static class Host
 {
-	/// <summary>The folder example/scenes, found walking up from the program or the current folder.</summary>
-	public static string ScenesDir
-	{
-		get
-		{
-			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-				{
-					string s = Path.Combine(d.FullName, "example", "scenes");
-					if (File.Exists(Path.Combine(s, "build.txt"))) return s;
-				}
-			throw new DirectoryNotFoundException("example/scenes/build.txt not found");
-		}
-	}
+	/// <summary>The folder example/scenes, beside the data folder.</summary>
+	public static string ScenesDir { get { return Path.Combine(Application.dataPath, "..", "example", "scenes"); } }
 
 	/// <summary>A fresh world: Engine.Reset, the scenes of build.txt registered in order, scene 0 loaded, one frame run.</summary>
 	public static void Start()
