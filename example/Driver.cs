@@ -68,8 +68,7 @@ public static class Driver
 	static string Key(string name, string seconds)
 	{
 		KeyCode k;
-		if (!Enum.TryParse(name, true, out k) || !Enum.IsDefined(typeof(KeyCode), k)) k = Input.ToKeyCode(name);
-		if (k == KeyCode.None) return "refused: unknown key '" + name + "'";
+		if (!Enum.TryParse(name, true, out k) || !Enum.IsDefined(typeof(KeyCode), k) || k == KeyCode.None) return "refused: unknown key '" + name + "'";
 		Input.SetKey(k, true);
 		Frames(Math.Max(1, FramesFor(seconds)));
 		Input.SetKey(k, false);
@@ -79,7 +78,7 @@ public static class Driver
 
 	static string Look(string path)
 	{
-		GameObject go = Engine.FindPath(path, true);
+		GameObject go = Engine.FindPath(path, false) ?? Engine.FindPath(path, true);
 		if (go == null) return "refused: no object '" + path + "'";
 		if (!go.activeInHierarchy) return "refused: inactive '" + path + "'";
 		Camera cam = Camera.main;
@@ -96,7 +95,7 @@ public static class Driver
 		var sb = new StringBuilder();
 		if (path.Length > 0)
 		{
-			GameObject go = Engine.FindPath(path, true);
+			GameObject go = Engine.FindPath(path, false) ?? Engine.FindPath(path, true);
 			if (go == null) return "refused: no object '" + path + "'";
 			Write(sb, go, 0);
 		}

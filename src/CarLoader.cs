@@ -237,7 +237,7 @@ public class CarLoader : MonoBehaviour {
 			if(!string.IsNullOrEmpty(carToLoad)) {
 				StartCoroutine( LoadCar(carToLoad) );
 				StartCoroutine( SetCarColor(color) );
-				yield return IsCarLoaded() ;
+				while(!IsCarLoaded()) yield return null ;
 				PlaceAtPosition();
 			}
 		}

@@ -12,7 +12,6 @@ namespace UnityEngine
 		/// <summary>Unity 4: whether the object is active; setting it sets the object's active state.</summary>
 		public bool active { get { return m_go.activeInHierarchy; } set { m_go.SetActive(value); } }
 		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-		public bool CompareTag(string t) { return m_go.CompareTag(t); }
 
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
@@ -30,13 +29,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_go.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_go.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_go.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName) { m_go.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_go.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_go.SendMessageUpwards(methodName, value, options); }
 
 		// Unity 4 shortcut properties.
 		public Renderer renderer { get { return m_go.renderer; } }

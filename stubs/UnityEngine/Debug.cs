@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public sealed class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 
 		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
@@ -18,8 +17,5 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 }

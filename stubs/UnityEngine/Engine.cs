@@ -24,6 +24,11 @@ namespace UnityEngine
 		/// <summary>A fresh world: no objects, no scenes, time 0, seeded Random, Input cleared, PlayerPrefs re-read.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject g in objects)
+			{
+				foreach (Component c in g.components) c.destroyed = true;   // old references held anywhere now equal null
+				g.destroyed = true;
+			}
 			objects.Clear(); behaviours.Clear(); startQueue.Clear(); destroyQueue.Clear();
 			coroutines.Clear(); invokes.Clear(); scenes.Clear();
 			building = 0; assetMode = false;
@@ -159,9 +164,6 @@ namespace UnityEngine
 		{
 			if (type == null) { Debug.LogError("AddComponent: unknown type"); return null; }
 			if (type == typeof(Transform)) return go.m_transform;
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_go = go;
 			go.components.Add(c);

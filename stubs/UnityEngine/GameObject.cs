@@ -66,7 +66,6 @@ namespace UnityEngine
 			foreach (Transform c in go.m_transform.children.ToArray()) SetAll(c.m_go, state);
 		}
 
-		public bool CompareTag(string t) { return m_tag == t; }
 
 		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
 		public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
@@ -119,44 +118,9 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		static bool Broadcast(GameObject go, string methodName, object parameter)
-		{
-			if (!go.activeInHierarchy) return false;
-			bool any = Engine.Send(go, methodName, parameter);
-			foreach (Transform c in go.m_transform.children.ToArray()) any |= Broadcast(c.m_go, methodName, parameter);
-			return any;
-		}
 
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = m_transform; !ReferenceEquals(t, null); t = t.m_parent) any |= Engine.Send(t.m_go, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
 
 		public static GameObject Find(string name) { return Engine.FindPath(name, false); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject g in Engine.objects) if (g.m_tag == tag && g.activeInHierarchy) return g;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.objects.FindAll(g => g.m_tag == tag && g.activeInHierarchy).ToArray();
-		}
 
 		// Unity 4 shortcut properties.
 		public Renderer renderer { get { return GetComponent(typeof(Renderer)) as Renderer; } }

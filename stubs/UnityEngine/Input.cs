@@ -35,13 +35,10 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keys.Contains(k) && !prevKeys.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return !keys.Contains(k) && prevKeys.Contains(k); }
-		public static bool GetKey(string name) { return GetKey(ToKeyCode(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(ToKeyCode(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(ToKeyCode(name)); }
 
 		public static bool GetMouseButton(int b) { return buttons[b]; }
 		public static bool GetMouseButtonDown(int b) { return buttons[b] && !prevButtons[b]; }
-		public static bool GetMouseButtonUp(int b) { return !buttons[b] && prevButtons[b]; }
 
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
@@ -49,7 +46,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return mouse; } }
 
 		/// <summary>Unity key names ("escape", "left shift", "a", "1", "f1") to KeyCode.</summary>
-		public static KeyCode ToKeyCode(string name)
+		internal static KeyCode ToKeyCode(string name)
 		{
 			string n = name.Replace(" ", "").ToLowerInvariant();
 			if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');

@@ -8,7 +8,6 @@ namespace UnityEngine
 		// Life-cycle state kept by Engine.
 		internal bool awoken, isOn, started, startQueued;
 
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
@@ -20,15 +19,9 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -11,13 +11,13 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { Component c = this as Component; return c != null && !ReferenceEquals(c.m_go, null) ? c.m_go.m_name : m_name; }
-			set { Component c = this as Component; if (c != null && !ReferenceEquals(c.m_go, null)) c.m_go.m_name = value; else m_name = value; }
+			get { Component c = this as Component; return !ReferenceEquals(c, null) && !ReferenceEquals(c.m_go, null) ? c.m_go.m_name : m_name; }
+			set { Component c = this as Component; if (!ReferenceEquals(c, null) && !ReferenceEquals(c.m_go, null)) c.m_go.m_name = value; else m_name = value; }
 		}
 
-		public HideFlags hideFlags;
-
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+		static int lastId;
+		int id = ++lastId;
+		public int GetInstanceID() { return id; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { Object ob = o as Object; if (ReferenceEquals(ob, null) && o != null) return false; return this == ob; }
@@ -52,20 +52,16 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (Object o in Engine.FindAll(type, true)) return o;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type, true).ToArray(); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
 
 		// Unity's Object.Instantiate copies a non-scene object (material, texture...) as it is.
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+		internal Object ShallowCopy() { Object o = (Object)MemberwiseClone(); o.id = ++lastId; return o; }
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 }

@@ -62,11 +62,6 @@ namespace UnityEngine
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-			return Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
 
 		static Quaternion Normalized(Quaternion q)
 		{
@@ -82,37 +77,8 @@ namespace UnityEngine
 			return Normalized(new Quaternion(a.x + (s * b.x - a.x) * t, a.y + (s * b.y - a.y) * t, a.z + (s * b.z - a.z) * t, a.w + (s * b.w - a.w) * t));
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Lerp(a, b, t);
-			float th = Mathf.Acos(d);
-			float sa = Mathf.Sin((1f - t) * th) / Mathf.Sin(th);
-			float sb = Mathf.Sin(t * th) / Mathf.Sin(th);
-			return new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb);
-		}
 
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return Slerp(from, to, Mathf.Min(1f, maxDegrees / angle));
-		}
 
-		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-		{
-			Vector3 axis = Vector3.Cross(from, to);
-			float angle = Vector3.Angle(from, to);
-			if (axis.sqrMagnitude < 1E-10f)
-			{
-				if (angle < 90f) return identity;
-				axis = Vector3.Cross(from, Vector3.right);
-				if (axis.sqrMagnitude < 1E-10f) axis = Vector3.Cross(from, Vector3.up);
-			}
-			return AngleAxis(angle, axis);
-		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 

@@ -14,6 +14,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float RandomRange(float min, float max) { return Range(min, max); }
 		public static int RandomRange(int min, int max) { return Range(min, max); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }

@@ -10,7 +10,11 @@ namespace UnityEngine
 		// A loaded asset stays the same object until Engine.Reset, as in Unity.
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		internal static void ClearCache() { cache.Clear(); }
+		internal static void ClearCache()
+		{
+			foreach (Object o in cache.Values) Engine.DestroyNow(o);
+			cache.Clear();
+		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 

@@ -69,7 +69,11 @@ namespace UnityEngine
 							go.m_transform.m_parent = parent.m_transform;
 							parent.m_transform.children.Add(go.m_transform);
 						}
-						else roots.Add(go);
+						else
+						{
+							if (slash > 0) Debug.LogError(file + ": no parent '" + rest.Substring(0, slash) + "' declared before '" + rest + "'");
+							roots.Add(go);
+						}
 						if (!byPath.ContainsKey(rest)) byPath[rest] = go;
 					}
 					else if (go == null) continue;
@@ -231,12 +235,7 @@ namespace UnityEngine
 			if (!pendingAdditive)
 				foreach (GameObject r in Roots()) if (!r.keepOnLoad && !r.destroyed) DestroyNow(r);
 			SceneLoader.Load(scenes[index].Value, false);
-			if (!pendingAdditive) { loadedLevel = index; loadedLevelName = scenes[index].Key; Time.levelLoadTime = Time.time; }
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				bool found;
-				if (mb.isOn && !mb.destroyed) Invoke(mb, "OnLevelWasLoaded", index, out found);
-			}
+			if (!pendingAdditive) { loadedLevel = index; loadedLevelName = scenes[index].Key; }
 			isLoading = false;
 			if (op != null) op.done = true;
 		}

@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		public static int width { get { return w; } }
 		public static int height { get { return h; } }
-		public static bool fullScreen { get; set; }
 		public static bool showCursor { get; set; } = true;
 		public static bool lockCursor { get; set; }
 		public static Resolution currentResolution { get { return new Resolution { width = w, height = h, refreshRate = 60 }; } }
@@ -20,8 +19,8 @@ namespace UnityEngine
 		{
 			get { return new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 } }; }
 		}
-		internal static void Reset() { w = 1280; h = 720; fullScreen = false; showCursor = true; lockCursor = false; }
-		public static void SetResolution(int width, int height, bool full) { w = width; h = height; fullScreen = full; }
+		internal static void Reset() { w = 1280; h = 720; showCursor = true; lockCursor = false; }
+		public static void SetResolution(int width, int height, bool full) { w = width; h = height; }
 		public static void SetResolution(int width, int height, bool full, int preferredRefreshRate) { SetResolution(width, height, full); }
 	}
 }

@@ -10,21 +10,16 @@ namespace UnityEngine
 		static bool inFixed;
 
 		public static float time { get { return (float)clock; } }
-		public static float fixedTime { get { return (float)fixedClock; } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
 		public static float smoothDeltaTime { get { return frameDelta; } }
-		public static float unscaledDeltaTime { get { return 0.02f; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)realClock; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		internal static float levelLoadTime;
 
 		internal static void ResetClock()
 		{
 			clock = 0; fixedClock = 0; realClock = 0; frameDelta = 0f; fixedAccum = 0f; scale = 1f; fixedDeltaTime = 0.02f;
-			frameCount = 0; levelLoadTime = 0f; inFixed = false;
+			frameCount = 0; inFixed = false;
 		}
 
 		internal static void BeginFrame()

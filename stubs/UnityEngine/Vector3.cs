@@ -28,10 +28,8 @@ namespace UnityEngine
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
-		public void Normalize() { this = Normalize(this); }
-		public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 
-		public static Vector3 Normalize(Vector3 v)
+		static Vector3 Normalize(Vector3 v)
 		{
 			float m = v.magnitude;
 			return m > 1E-05f ? v / m : zero;
@@ -42,11 +40,9 @@ namespace UnityEngine
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Magnitude(Vector3 a) { return a.magnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) { return Lerp(a, b, t); }
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
 		public static float Angle(Vector3 from, Vector3 to)
@@ -54,25 +50,13 @@ namespace UnityEngine
 			float d = Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f);
 			return Mathf.Acos(d) * Mathf.Rad2Deg;
 		}
-		public static Vector3 Project(Vector3 v, Vector3 n)
-		{
-			float s = Dot(n, n);
-			return s < Mathf.Epsilon ? zero : n * Dot(v, n) / s;
-		}
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDelta || m == 0f) return target;
-			return current + d / m * maxDelta;
-		}
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
 		{
 			float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
 			Vector3 r = new Vector3(
-				Mathf.SmoothDamp(current.x, target.x, ref vx, smoothTime),
-				Mathf.SmoothDamp(current.y, target.y, ref vy, smoothTime),
-				Mathf.SmoothDamp(current.z, target.z, ref vz, smoothTime));
+				Mathf.SmoothDamp(current.x, target.x, ref vx, smoothTime, Mathf.Infinity, Time.deltaTime),
+				Mathf.SmoothDamp(current.y, target.y, ref vy, smoothTime, Mathf.Infinity, Time.deltaTime),
+				Mathf.SmoothDamp(current.z, target.z, ref vz, smoothTime, Mathf.Infinity, Time.deltaTime));
 			currentVelocity = new Vector3(vx, vy, vz);
 			return r;
 		}
