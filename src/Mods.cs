@@ -30,7 +30,7 @@ public class Mods : MonoBehaviour
 		// A mod is any folder, at any depth, containing cms15mod.txt. Found mods are only logged.
 		System.IO.FileInfo[] fileInfos = profileDir.GetFiles("cms15mod.txt", System.IO.SearchOption.AllDirectories);
 
-		foreach (System.IO.FileInfo fi in fileInfos) Debug.Log ("Mod Found:" + fi.Name);
+		foreach (System.IO.FileInfo fi in fileInfos) Debug.Log ("Mod Found:" + fi.Directory.Name);
 		}
 
 

@@ -1060,7 +1060,7 @@ public class OrderGeneratorScript : MonoBehaviour
         StartCoroutine(carLoader.LoadCar(job.carFile));
         // The car must be fully loaded before it is placed, oiled and damaged. GenerateJob reads
         // its PartScript children.
-        yield return carLoader.IsCarLoaded();
+        while(!carLoader.IsCarLoaded()) yield return null;
         yield return new WaitForEndOfFrame();
         
         carLoader.PlaceAtPosition();    

@@ -249,6 +249,11 @@ public class PartScript : MonoBehaviour {
 	public virtual void ActionUnMount()
 	{
 		if(unmounted || unmounting || selecting || mounting) return;
+		// a hold on an oil service part starts its oil action: drain plug, filler cap, dipstick
+		GameScript g = GameScript.Get();
+		if(automatic && id == 71) {g.StartCoroutine(g.OilDrain(gameObject)); return;}
+		if(automatic && id == 72) {g.OilRefill(gameObject); return;}
+		if(automatic && id == 73) {g.SwitchOilInspect(gameObject); return;}
 		if(automatic || GetBlockingPart() != null)
 		{
 			GameScript.Get().PlayErrorSFX();

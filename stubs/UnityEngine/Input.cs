@@ -37,6 +37,13 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode k) { return !keys.Contains(k) && prevKeys.Contains(k); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(ToKeyCode(name)); }
 
+		// The key that went down in this frame (for Event.current), None when none did.
+		internal static KeyCode KeyDownThisFrame()
+		{
+			foreach (KeyCode k in keys) if (!prevKeys.Contains(k)) return k;
+			return KeyCode.None;
+		}
+
 		public static bool GetMouseButton(int b) { return buttons[b]; }
 		public static bool GetMouseButtonDown(int b) { return buttons[b] && !prevButtons[b]; }
 

@@ -1,0 +1,208 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The garage, entered through the menu's Continue, driven as a player would.</summary>
+public class GarageTests
+{
+	// Profile 0 named Tester, as the menu makes it.
+	static void Profile(params int[] unlocks)
+	{
+		Saves.Profile(5000, 1200, unlocks);
+		ES2.Save("Tester", "profile0/name");
+	}
+
+	// Profile 0 (money 5000, XP 1200) with these unlocks and cars ("#CarSetupN"
+	// at a place; a customer's car when asked), then a restart and Continue from the menu.
+	static void Continue(int[] unlocks, params (string file, int place, bool customer)[] cars)
+	{
+		World.Fresh();
+		Profile(unlocks);
+		foreach (var c in cars)
+		{
+			Saves.Car(c.file, "car_RinoPiccolo", c.place);
+			ES2.Save(c.customer, "profile0/" + c.file + "?tag=customerCar");
+		}
+		Restart();
+	}
+
+	static void Restart()
+	{
+		Host.Start();
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+		Host.Run("click Continue");
+		Host.Run("wait 3");
+	}
+
+	static CarLoader Car(int i) { return CarLoaderPlaces.Get().carLoaders[i]; }
+	static Podnosnik Lifter(int i) { return GameObject.Find("Lifter" + (i + 1)).GetComponent<Podnosnik>(); }
+
+	[Fact]
+	public void ContinueBringsBackCarsLiftersUnlocksAndStatus()
+	{
+		World.Fresh();
+		Profile(0);
+		ES2.Save(1, "profile0/garage?tag=lifter0pos");
+		ES2.Save(new bool[10], "profile0/garage?tag=tutorial");
+		Saves.Car("#CarSetup1", "car_RinoPiccolo", 0);
+		Saves.Car("#CarSetup2", "car_RinoPiccolo", 2);
+		Restart();
+		Assert.Equal(0, Car(0).GetPlaceNo());
+		Assert.Equal(2, Car(1).GetPlaceNo());
+		Assert.Equal(-3f, Car(0).GetRootPosition().x, 2);
+		Assert.True(Car(0).GetRootPosition().y > 1.5f);
+		Assert.True(Lifter(0).isUp());
+		Assert.True(GarageLook.Get().unlockObjects[0].activeSelf);
+		Assert.False(GarageLook.Get().unlockObjects[1].activeSelf);
+		string screen = Host.Screen();
+		Assert.Contains("GUI/Stats/Money: 5000 $", screen);
+		Assert.Contains("GUI/Stats/XP: 1200", screen);
+		Assert.Contains("GUI/Stats/Jobs: 0", screen);
+		// tutorials saved as unseen: the first one opens
+		Host.Run("wait 1.5");
+		Assert.Contains("GUI/Tutorial/Title", Host.Screen());
+	}
+
+	[Fact]
+	public void HintNamesWhatIsUnderTheCursor()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Host.Run("look Car/_Model/hood");
+		string screen = Host.Screen();
+		Assert.Contains("GUI/Hint/Name: Hood", screen);
+		Assert.Contains("GUI/Hint/Action2: Hold: take off", screen);
+		Assert.Contains("GUI/CarPanel/Keys: [M] Move car", screen);
+		Host.Run("look Wall/Phone");
+		screen = Host.Screen();
+		Assert.Contains("GUI/Hint/Name: Phone (click: orders)", screen);
+		Assert.Contains("GUI/GaragePanel/Keys", screen);
+		Assert.DoesNotContain("GUI/CarPanel", screen);
+		Host.Run("look Places/PaintShop");
+		Assert.DoesNotContain("GUI/Hint/Name", Host.Screen());
+	}
+
+	[Fact]
+	public void HoodDoorAndTrunkOpenAndClose()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Host.Run("look Car/_Model/hood");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Assert.True(Car(0).GetPartInfo("hood").switched);
+		Assert.Equal(70f, GameObject.Find("Car/_Model/hood").transform.localEulerAngles.z, 0);
+		Host.Run("look Car/_Model/trunk");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Assert.True(Car(0).GetPartInfo("trunk").switched);
+		Host.Run("look Car/_Model/door_rear_right");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Assert.True(Car(0).GetPartInfo("door_rear_right").switched);
+		Host.Run("look Car/_Model/hood");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Assert.False(Car(0).GetPartInfo("hood").switched);
+		Assert.Equal(0f, GameObject.Find("Car/_Model/hood").transform.localEulerAngles.z, 0);
+	}
+
+	[Fact]
+	public void MoveCarIsRefusedWhenTakenOrLifterUpThenGoesToParking()
+	{
+		Continue(new[] { 8 }, ("#CarSetup1", 2, false), ("#CarSetup2", 1, true));
+		Host.Run("look Wall/LifterControl1");
+		Host.Run("mouse 0");
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key M");
+		Host.Run("click GUI/MoveCar/Lifter2");
+		Assert.Contains("This place is taken.", Host.Screen());
+		Host.Run("click YesButton");
+		Host.Run("click GUI/MoveCar/Lifter1");
+		Assert.Contains("The lifter is not ready.", Host.Screen());
+		Host.Run("click YesButton");
+		Host.Run("click GUI/MoveCar/Parking");
+		Assert.DoesNotContain("GUI/MoveCar", Host.Screen());
+		Assert.True(Saves.Exists("parking0"));
+		Assert.Equal("", Car(0).carToLoad);
+		Assert.False(CarLoaderPlaces.Get().GetOccupied(2));
+	}
+
+	[Fact]
+	public void CustomersCarStaysOutOfParkingAndACarWithoutWheelsStays()
+	{
+		Continue(new[] { 8 }, ("#CarSetup1", 2, true));
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key M");
+		Host.Run("click GUI/MoveCar/Parking");
+		Assert.Contains("A customer's car cannot go to the parking lot.", Host.Screen());
+		Host.Run("click YesButton");
+		((PartScript)Car(0).GetWheelFLHandle().GetComponent(typeof(PartScript))).HideBySavegame();
+		Host.Run("click GUI/MoveCar/Lifter1");
+		Assert.Contains("The car has no wheels.", Host.Screen());
+		Assert.Equal(2, Car(0).GetPlaceNo());
+	}
+
+	[Fact]
+	public void LifterRaisesAndLowersTheCarOnIt()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key M");
+		Host.Run("click GUI/MoveCar/Lifter1");
+		float y = Car(0).GetRootPosition().y;
+		Host.Run("look Wall/LifterControl1");
+		Host.Run("mouse 0");
+		Host.Run("wait 3.5");
+		Assert.Equal(y + 1.5f, Car(0).GetRootPosition().y, 2);
+		Assert.True(Car(0).IsCarOnLifterUp());
+		Host.Run("mouse 0");
+		Host.Run("wait 3.5");
+		Assert.Equal(y, Car(0).GetRootPosition().y, 2);
+	}
+
+	[Fact]
+	public void BodyHidesAndShowsWithH()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Renderer hood = GameObject.Find("Car/_Model/hood").renderer;
+		Shader own = hood.material.shader;
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key H");
+		Assert.Equal("Cg silhouette enhancement", hood.material.shader.name);
+		Host.Run("key H");
+		Assert.Same(own, hood.material.shader);
+	}
+
+	[Fact]
+	public void PauseSavesQuitsToMenuAndContinueBringsTheGarageBack()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key M");
+		Host.Run("click GUI/MoveCar/Lifter2");
+		Host.Run("key Escape");
+		Assert.Contains("GUI/Pause/Save: Save", Host.Screen());
+		Host.Run("click GUI/Pause/QuitToMenu");
+		Host.Run("wait 3");
+		Assert.NotNull(GameObject.Find("Menu"));
+		Restart();
+		Assert.Equal(1, Car(0).GetPlaceNo());
+		Assert.Equal(3f, Car(0).GetRootPosition().x, 2);
+	}
+
+	[Fact]
+	public void QuitWithoutSavingAsksAndLeavesTheSaveAsItWas()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key M");
+		Host.Run("click GUI/MoveCar/Lifter2");
+		Host.Run("key Escape");
+		Host.Run("click GUI/Pause/Quit");
+		Assert.Contains("Quit to the menu without saving?", Host.Screen());
+		Host.Run("click YesButton");
+		Host.Run("wait 3");
+		Assert.NotNull(GameObject.Find("Menu"));
+		Restart();
+		Assert.Equal(2, Car(0).GetPlaceNo());
+	}
+}

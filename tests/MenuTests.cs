@@ -1,0 +1,262 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The start, the intro and the main menu, driven as a player would.</summary>
+public class MenuTests
+{
+	// A fresh world and save folder, through the intro (skipped) into the menu.
+	static void ToMenu()
+	{
+		GameSettings.selectedProfile = -1;
+		GameSettings.selectedProfileName = string.Empty;
+		World.Fresh();
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+	}
+
+	[Fact]
+	public void ProgramStartsThroughTheIntroToTheMenu()
+	{
+		World.Fresh();
+		Assert.Equal("intro", Application.loadedLevelName);
+		Assert.Equal("English", PlayerPrefs.GetString("Language"));
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
+		Assert.Equal(2, QualitySettings.antiAliasing);
+		Host.Run("wait 1.5");
+		Assert.Equal("intro", Application.loadedLevelName);
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.Contains("UI/Info/Welcome: Welcome", Host.Screen());
+	}
+
+	[Fact]
+	public void StartAppliesSavedSettingsUnlessResetSettingsIsGiven()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("_gfxPreset", 0);
+		PlayerPrefs.SetString("Language", "Polish");
+		Host.Start();
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
+		Assert.Equal("Polish", PlayerPrefs.GetString("Language"));
+
+		FieldInfo args = typeof(Environment).GetField("s_commandLineArgs", BindingFlags.Static | BindingFlags.NonPublic);
+		object old = args.GetValue(null);
+		args.SetValue(null, new[] { "game", "resetSettings" });
+		try { Host.Start(); }
+		finally { args.SetValue(null, old); }
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
+		Assert.Equal("English", PlayerPrefs.GetString("Language"));
+	}
+
+	[Fact]
+	public void NameWindowOpensWithoutProfilesAndTheNameIsSaved()
+	{
+		ToMenu();
+		Assert.Contains("UI/NameWindow/Center/Panel/Title", Host.Screen());
+		Host.Run("type Input Tom");
+		Host.Run("click UI/Main/Profiles");
+		string screen = Host.Screen();
+		Assert.DoesNotContain("NameWindow", screen);
+		Assert.Contains("UI/Profiles/Profile0/Label: Tom", screen);
+		Assert.Contains("UI/Info/Profile: Tom", screen);
+		Assert.Equal("Tom", ES2.Load<string>("profile0/name"));
+	}
+
+	[Fact]
+	public void ProfilesAreSelectedAndDeletedAfterAsking()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		Host.Run("click UI/Main/Profiles");
+		Host.Run("click UI/Profiles/New");
+		Host.Run("type Input Ann");
+		Host.Run("click UI/Profiles/Profile0");
+		Assert.Contains("UI/Info/Profile: Tom", Host.Screen());
+		Assert.Equal(0, ES2.Load<int>("selectedProfile"));
+
+		Host.Run("click UI/Profiles/Delete1");
+		Assert.Contains("question: Delete this profile?", Host.Screen());
+		Host.Run("click NoButton");
+		Assert.Contains("UI/Profiles/Profile1/Label: Ann", Host.Screen());
+		Host.Run("click UI/Profiles/Delete1");
+		Host.Run("click YesButton");
+		Assert.Contains("UI/Profiles/Profile1/Label: Empty", Host.Screen());
+		Assert.False(ES2.Exists("profile1/name"));
+	}
+
+	[Fact]
+	public void BackupIsRestoredAfterAskingAndOnlyWhenThereIsOne()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		Host.Run("click UI/Main/Profiles");
+		Assert.StartsWith("refused", Host.Run("click UI/Profiles/Restore0"));
+		GlobalData.money = 9000;
+		GlobalData.Get().SaveGame();
+		GlobalData.money = 500;
+		GlobalData.Get().SaveGame();
+		Host.Run("click UI/Profiles/Close");
+		Host.Run("click UI/Main/Profiles");
+
+		Host.Run("click UI/Profiles/Restore0");
+		Assert.Contains("question: Restore the backup from", Host.Screen());
+		Host.Run("click YesButton");
+		Assert.Contains("InformationWindow(Clone)/question: OK", Host.Screen());
+		Assert.Equal(9000, ES2.Load<int>("profile0/global?tag=money"));
+		Assert.Equal(9000, GlobalData.money);
+	}
+
+	[Fact]
+	public void ContinueShowsTheLoadingScreenThenTheGarage()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		Assert.StartsWith("refused", Host.Run("click UI/Main/Continue"));
+		GlobalData.money = 700;
+		GlobalData.Get().SaveGame();
+		Host.Start();
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+		Host.Run("click UI/Main/Continue");
+		Host.Run("wait 1.2");
+		Assert.Equal("loading", Application.loadedLevelName);
+		Assert.Contains("LoadingText: Loading...", Host.Screen());
+		Host.Run("wait 1");
+		Assert.Equal("garaz", Application.loadedLevelName);
+		Assert.Equal(700, GlobalData.money);
+	}
+
+	[Fact]
+	public void NewGameAsksFirstWhenThereIsASaveThenStartsAfresh()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		GlobalData.money = 700;
+		GlobalData.Get().SaveGame();
+		Host.Run("click UI/Main/NewGame");
+		Assert.Contains("question: Start a new game?", Host.Screen());
+		Host.Run("click NoButton");
+		Assert.Equal("menu", Application.loadedLevelName);
+		Host.Run("click UI/Main/NewGame");
+		Host.Run("click YesButton");
+		Host.Run("wait 2.2");
+		Assert.Equal("garaz", Application.loadedLevelName);
+		Assert.False(ES2.Exists("profile0/global") && ES2.Load<int>("profile0/global?tag=money") == 700);
+		Assert.Equal("Tom", ES2.Load<string>("profile0/name"));
+		Assert.Equal(2000, GlobalData.money);
+	}
+
+	[Fact]
+	public void QuitFadesTheMusicAndEndsTheProgram()
+	{
+		ToMenu();
+		AudioSource music = GameObject.Find("Music").audio;
+		Assert.Equal(0.3f, music.volume, 3);
+		Host.Run("click UI/Main/Exit");
+		Host.Run("wait 1");
+		Assert.True(music.volume < 0.2f);
+		Assert.False(Engine.QuitRequested);
+		Host.Run("wait 2");
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void SettingsAreSavedShownAgainAndApplied()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		Host.Run("click UI/Main/Video");
+		Host.Run("choose Quality Low");
+		Host.Run("choose Resolution 1920x1080");
+		Host.Run("choose AA 8x");
+		Host.Run("choose VSync Off");
+		Host.Run("click UI/Video/Save");
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
+		Assert.Equal(1920, Screen.width);
+		Assert.Equal(8, QualitySettings.antiAliasing);
+		Assert.Equal(0, QualitySettings.vSyncCount);
+		Host.Run("click UI/Main/Video");
+		Assert.Equal("Low", GameObject.Find("Quality").GetComponent<UIPopupList>().selection);
+		Assert.Equal("8x", GameObject.Find("AA").GetComponent<UIPopupList>().selection);
+		Host.Run("click UI/Video/Save");
+
+		Host.Run("click UI/Main/Audio");
+		Host.Run("slide UI/Audio/Global 0.5");
+		Host.Run("slide UI/Audio/Music 0.2");
+		Host.Run("click UI/Audio/Save");
+		Assert.Equal(0.5f, AudioListener.volume);
+		Assert.Equal(0.12f, GameObject.Find("Music").audio.volume, 3);
+		Host.Run("click UI/Main/Audio");
+		Assert.Contains("UI/Audio/Music/Value: 20 %", Host.Screen());
+		Host.Run("click UI/Audio/Save");
+
+		Host.Run("click UI/Main/Other");
+		Host.Run("slide MouseSens 1");
+		Host.Run("choose Language Polski");
+		Host.Run("click UI/Other/Save");
+		Assert.Equal(10f, GameSettings.mouseSens);
+		Assert.Equal("Polish", PlayerPrefs.GetString("Language"));
+		Host.Run("frames 1");
+		Assert.Contains("UI/Info/Welcome: Witaj", Host.Screen());
+	}
+
+	[Fact]
+	public void KeyRebindingIsKeptAndDefaultsRestore()
+	{
+		ToMenu();
+		Host.Run("gui Game Settings");
+		Host.Run("gui W");
+		Host.Run("key Q");
+		Assert.Equal(InputCode.Q, Rebind.keys.Dictionary["Forward"][0]);
+		Host.Start();
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+		Host.Run("gui Game Settings");
+		Assert.Equal("gui Q: pressed", Host.Run("gui Q"));
+		Host.Run("gui Restore default settings");
+		Assert.Equal(InputCode.W, Rebind.keys.Dictionary["Forward"][0]);
+	}
+
+	[Fact]
+	public void DlcsCreditsAndInformationLabels()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		GlobalData.Get().SaveGame();
+		Host.Run("click UI/Main/DLCs");
+		foreach (UISprite dlc in GameObject.Find("DLC").GetComponentsInChildren<UISprite>()) Assert.Equal("no", dlc.spriteName);
+		Host.Run("click UI/DLC/Back");
+
+		Host.Run("click UI/Main/Credits");
+		Transform credits = GameObject.Find("Credits/Text").transform;
+		Assert.Equal(-300f, credits.localPosition.y);
+		Host.Run("wait 3");
+		Assert.True(credits.localPosition.y > -300f);
+
+		string screen = Host.Screen();
+		Assert.Contains("UI/Info/Version: " + GlobalData._BuildVersion, screen);
+		Assert.Contains("UI/Info/Profile: Tom", screen);
+		Assert.Contains("UI/Info/SaveDate: " + GlobalData.saveDate, screen);
+	}
+
+	[Fact]
+	public void ModsUnderTheGameFolderAreLogged()
+	{
+		string data = Application.dataPath, game = Path.Combine(Path.GetTempPath(), "game-mods-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(game, "Mods", "PosterPack"));
+		File.WriteAllText(Path.Combine(game, "Mods", "PosterPack", "cms15mod.txt"), "");
+		Directory.CreateSymbolicLink(Path.Combine(game, "data"), data);
+		Directory.CreateSymbolicLink(Path.Combine(game, "example"), Path.Combine(data, "..", "example"));
+		TextWriter err = Console.Error;
+		StringWriter log = new StringWriter();
+		Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(game, "data"));
+		Console.SetError(log);
+		try { ToMenu(); }
+		finally { Console.SetError(err); Environment.SetEnvironmentVariable("GAME_DATA", data); }
+		Assert.Contains("Mod Found:PosterPack", log.ToString());
+	}
+}
