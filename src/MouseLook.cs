@@ -18,6 +18,11 @@ public class MouseLook : MonoBehaviour
 	private float orgFOV = 60f;
 	private float targetFOV = 60f;
 	private bool zooming;
+	private Vector3 head; // the camera's place on the player; a fixed view or the orbit camera leaves it elsewhere
+
+	public virtual void Awake() { head = transform.localPosition; }
+
+	public virtual void OnEnable() { transform.localPosition = head; }
 
 	public virtual void Start()
 	{

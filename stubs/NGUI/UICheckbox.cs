@@ -4,13 +4,10 @@ using UnityEngine;
 public class UICheckbox : MonoBehaviour
 {
 	public Transform radioButtonRoot;
-	public GameObject eventReceiver;
-	public string functionName = "OnActivate";
 
 	[SerializeField] bool mChecked;
 
-	// Checking a radio button unchecks the other check boxes under its root. A change sends
-	// functionName(isChecked) to eventReceiver.
+	// Checking a radio button unchecks the other check boxes under its root.
 	public bool isChecked
 	{
 		get { return mChecked; }
@@ -23,8 +20,6 @@ public class UICheckbox : MonoBehaviour
 				foreach (UICheckbox cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
 					if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.isChecked = false;
 			}
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

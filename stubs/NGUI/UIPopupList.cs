@@ -1,4 +1,4 @@
-// Stand-in for the NGUI interface kit (UIPopupList): a list of items and the chosen one; a change is sent to the receiver.
+// Stand-in for the NGUI interface kit (UIPopupList): a list of items and the chosen one.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,22 +6,14 @@ public class UIPopupList : MonoBehaviour
 {
 	public List<string> items = new List<string>();
 	public float textScale = 0f;
-	public GameObject eventReceiver;
-	public string functionName = "OnSelectionChange";
 
 	[SerializeField] string mSelection = "";
 
-	// Any text is taken; a changed selection sends functionName(selection) to eventReceiver.
+	// Any text is taken.
 	public string selection
 	{
 		get { return mSelection; }
-		set
-		{
-			if (mSelection == value) return;
-			mSelection = value;
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-				eventReceiver.SendMessage(functionName, mSelection, SendMessageOptions.DontRequireReceiver);
-		}
+		set { mSelection = value; }
 	}
 
 	// Index of the selection among the items, -1 when it is none of them.

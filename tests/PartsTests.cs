@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Parts work on a car in the garage: take off, put on, examine, inventory, shop, repair.</summary>
+public class PartsTests
+{
+	// Profile 0 (money 5000, XP 1200, tutorials seen, these skills, these parts in the inventory)
+	// with a Rino Piccolo on the middle place, then Continue from the menu into the garage.
+	static void Garage(int[] skills, params (int id, float condition)[] parts)
+	{
+		World.Fresh();
+		Saves.Profile(5000, 1200);
+		ES2.Save(new bool[] { true, true, true, true, true, true, true, true, true, true }, "profile0/garage?tag=tutorial");
+		bool[] s = new bool[27];
+		foreach (int i in skills) s[i] = true;
+		ES2.Save(s, "profile0/garage?tag=skillUnLocks");
+		var ids = new List<int>();
+		var conditions = new List<float>();
+		foreach (var p in parts) { ids.Add(p.id); conditions.Add(p.condition); }
+		ES2.Save(ids, "profile0/inventory?tag=slotID");
+		ES2.Save(conditions, "profile0/inventory?tag=slotCondition");
+		Saves.Car("#CarSetup1", "car_RinoPiccolo", 2);
+		Host.Start();
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+		Host.Run("type Input Tom");
+		Host.Run("click Continue");
+		Host.Run("wait 3");
+	}
+
+	// Opens the hood and clicks the engine bay: the parts can be picked.
+	static void EngineBay()
+	{
+		Host.Run("look engine_i4/zone");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Host.Run("look engine_i4/zone");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+	}
+
+	static PartScript Part(string path) { return GameObject.Find(path).GetComponent<PartScript>(); }
+
+	[Fact]
+	public void WorkOnAZoneOnlyReachesWhatTheLifterAllows()
+	{
+		Garage(new int[0]);
+		EngineBay();
+		Host.Run("look engine_i4/valve_cover");
+		string screen = Host.Screen();
+		Assert.Contains("GUI/PartsPanel/Mode1: [1] Take off", screen);
+		Assert.Contains("GUI/Hint/Action2: Hold: take off", screen);
+		Assert.DoesNotContain("GUI/Hint/Bonus", screen);
+		Host.Run("key Escape");
+		Host.Run("wait 1");
+		Host.Run("look FRSusp/zone");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Host.Run("look FRSusp/brake_disc");
+		Assert.Contains("GUI/Hint/Bonus: Reach it with the car on a lifter.", Host.Screen());
+		Host.Run("mouse 1");
+		Assert.False(Part("FRSusp/brake_disc").IsUnmounted());
+	}
+
+	[Fact]
+	public void TakeAPartOffBoltByBoltIntoTheInventory()
+	{
+		Garage(new int[0]);
+		EngineBay();
+		// the spark plug is held back by the valve cover
+		Host.Run("look engine_i4/spark_plug");
+		Host.Run("mouse 1");
+		Assert.False(Part("engine_i4/spark_plug").IsUnmounted());
+		Host.Run("look engine_i4/valve_cover");
+		Host.Run("mouse 0");
+		Host.Run("wait 1");
+		Host.Run("mouse 0.6");
+		Assert.Contains("GUI/Hint/Action1: Hold: turn the bolt out", Host.Screen());
+		Host.Run("mouse 0.6");
+		Assert.True(Part("engine_i4/valve_cover").IsUnmounted());
+		Host.Run("key I");
+		Assert.Contains("GUI/Inventory/Scroll/List/Valve cover _cat0/PartName: Valve cover", Host.Screen());
+	}
+
+	[Fact]
+	public void PutAPartOnFromTheInventory()
+	{
+		Garage(new int[0]);
+		EngineBay();
+		Host.Run("look engine_i4/valve_cover");
+		Host.Run("mouse 0");
+		Host.Run("wait 1");
+		Host.Run("mouse 1.2");
+		Assert.True(Part("engine_i4/valve_cover").IsUnmounted());
+		Host.Run("key Alpha2");
+		Host.Run("look engine_i4/valve_cover");
+		Host.Run("mouse 0");
+		Host.Run("wait 1");
+		Host.Run("mouse 0.6");
+		Assert.Contains("GUI/InventoryMount/Scroll/List/Valve cover _cat0", Host.Screen());
+		Host.Run("click Valve cover _cat0");
+		Host.Run("wait 1");
+		Host.Run("mouse 1");
+		Assert.False(Part("engine_i4/valve_cover").IsUnmounted());
+		Assert.Equal(0, Inventory.Get().ItemsInSlotsCount());
+	}
+
+	[Fact]
+	public void ToolsReportThePartsTheyCheckWithTheirCondition()
+	{
+		Garage(new[] { 20 });
+		EngineBay();
+		Host.Run("key Alpha3");
+		// no skill 21: the compression tester stays away
+		Host.Run("key F2");
+		Host.Run("wait 11");
+		Assert.DoesNotContain("ExamineReport", Host.Screen());
+		Host.Run("key F1");
+		Host.Run("wait 11");
+		string screen = Host.Screen();
+		Assert.Contains("PartName: Ignition coil", screen);
+		Assert.Contains("kondycjatext: ", screen);
+		Assert.DoesNotContain("PartName: Valve cover", screen);
+	}
+
+	[Fact]
+	public void InventoryShowsTheHoveredItemAndSells()
+	{
+		Garage(new int[0], (12, 1f), (13, 0.05f), (32, 0.5f));
+		Host.Run("key I");
+		Host.Run("hover Oil filter _cat0");
+		Assert.Contains("GUI/Inventory/Item: Oil filter", Host.Screen());
+		Assert.Equal("oil_filter", GameObject.Find("GUI/Inventory/Picture").GetComponent<UITexture>().mainTexture.name);
+		Host.Run("click SellJunk");
+		Assert.DoesNotContain("Air filter", Host.Screen());
+		Host.Run("click Oil filter _cat0");
+		Host.Run("click YesButton");
+		Assert.DoesNotContain("Oil filter", Host.Screen());
+		Host.Run("mouse 0.6");
+		Assert.Equal(0, Inventory.Get().ItemsInSlotsCount());
+	}
+
+	[Fact]
+	public void BuyingOnTheTabletMeetsTheLicenceCheck()
+	{
+		Garage(new[] { 3 });
+		Host.Run("key T");
+		Host.Run("wait 1");
+		Assert.Contains("Brake pads _cat1/PartName: Brake pads 40 $", Host.Screen());
+		Host.Run("click Brake pads _cat1");
+		Host.Run("click YesButton");
+		Assert.Equal(0, GlobalData.xp);
+		Assert.True(GlobalData.money <= 0);
+		Assert.Equal(33, Inventory.Get().GetSlotID(0));
+	}
+
+	[Fact]
+	public void RepairChanceFollowsTheSkills()
+	{
+		Garage(new[] { 10, 12 }, (12, 0.3f), (13, 1f));
+		Host.Run("look Wall/Repair");
+		Host.Run("mouse 0");
+		string screen = Host.Screen();
+		Assert.Contains("GUI/InventoryRepair/Chance: 70 %", screen);
+		Assert.Contains("InventoryRepair/Scroll/List/Oil filter _cat0", screen);
+		Assert.DoesNotContain("Air filter", screen);
+		Host.Run("click Oil filter _cat0");
+		Assert.DoesNotContain("Oil filter _cat0", Host.Screen());
+	}
+
+	[Fact]
+	public void SearchFiltersTheInventoryAndTheShop()
+	{
+		Garage(new[] { 3 }, (12, 1f), (32, 1f));
+		Host.Run("key I");
+		Host.Run("type GUI/Inventory/Search brake");
+		string screen = Host.Screen();
+		Assert.Contains("Brake disc", screen);
+		Assert.DoesNotContain("Oil filter", screen);
+		Host.Run("key Escape");
+		Host.Run("key T");
+		Host.Run("wait 1");
+		Host.Run("type Tools/Tablet/Shop/Search _cat0");
+		screen = Host.Screen();
+		Assert.Contains("Spark plug", screen);
+		Assert.DoesNotContain("Brake pads", screen);
+	}
+}
