@@ -351,7 +351,7 @@ public partial class GameScript : MonoBehaviour
 			if (part != null && part.unmounted) SetIODescription(Localization.instance.Get(type), string.Empty, Localization.instance.Get("GUI_PutOn"));
 			else SetIODescription(string.Empty, string.Empty, string.Empty);
 		}
-		else if (part != null) SetIODescription(Localization.instance.Get(type), string.Empty, Localization.instance.Get("GUI_TakeOff"));
+		else if (part != null) SetIODescription(Localization.instance.Get(type), IOMouseOverCarLoader.GetPartNumberFromName(type.Substring(1)) <= 5 ? Localization.instance.Get("GUI_OpenClose") : string.Empty, Localization.instance.Get("GUI_TakeOff"));
 		else SetIODescription(Localization.instance.Get(type), string.Empty, string.Empty);
 	}
 	

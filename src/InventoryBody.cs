@@ -68,12 +68,13 @@ public class InventoryBody : MonoBehaviour {
 	
 	// ITEM TABLE
 	/// <summary>
-	/// The id of the item with that key, or -1.
+	/// The id of the item with that key, or -1. An interior item fits every car: "car-seat_standard"
+	/// finds seat_standard.
 	/// </summary>
 	public virtual int WhatIsMyID(string key)
 	{
 		int id;
-		if(idByKey.TryGetValue(key, out id)) return id;
+		if(idByKey.TryGetValue(key, out id) || idByKey.TryGetValue(key.Substring(key.IndexOf('-') + 1), out id)) return id;
 		Debug.LogWarning("InventoryBody: no item " + key);
 		return -1;
 	}

@@ -82,6 +82,18 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void FrontDoorHintSaysClickAndHoldNotTheSeat()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Host.Run("look Car/_Model/door_front_right");
+		string screen = Host.Screen();
+		Assert.Contains("GUI/Hint/Name: Front right door", screen);
+		Assert.Contains("GUI/Hint/Action1: Click: open / close", screen);
+		Host.Run("look Car/_Model/fender_front_right");
+		Assert.DoesNotContain("GUI/Hint/Action1", Host.Screen());
+	}
+
+	[Fact]
 	public void HoodDoorAndTrunkOpenAndClose()
 	{
 		Continue(new int[0], ("#CarSetup1", 2, false));
@@ -170,6 +182,21 @@ public class GarageTests
 		Assert.Equal("Cg silhouette enhancement", hood.material.shader.name);
 		Host.Run("key H");
 		Assert.Same(own, hood.material.shader);
+	}
+
+	[Fact]
+	public void ConditionColoursShowAndHideWithC()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		Renderer part = GameObject.Find("engine_i4/valve_cover").renderer;
+		Color own = part.material.color;
+		Host.Run("look Car/_Model/hood");
+		Host.Run("key C");
+		// not examined yet: grey
+		Assert.Equal(Color.gray, part.material.color);
+		Assert.NotEqual(own, part.material.color);
+		Host.Run("key C");
+		Assert.Equal(own, part.material.color);
 	}
 
 	[Fact]

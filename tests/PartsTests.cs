@@ -125,6 +125,53 @@ public class PartsTests
 	}
 
 	[Fact]
+	public void BodyPanelComesOffAndGoesBackOnAsAnotherVariant()
+	{
+		Garage(new int[0]);
+		InventoryBody.Get().AddToSlot(1051, 0.8f, true);
+		// walk to the front of the car
+		Host.Run("look Places/Lifter2");
+		Host.Run("axis Vertical 1 2.25");
+		Host.Run("axis Horizontal -1 1.65");
+		Host.Run("look Car/_Model/bumper_front");
+		Host.Run("mouse 0.8");
+		Host.Run("wait 1.5");
+		Host.Run("key Alpha2");
+		Host.Run("look Car/_Model/bumper_front");
+		Host.Run("mouse 0.8");
+		Assert.Contains("InventoryMount/Scroll/List/Rino Piccolo Front bumper _catbody", Host.Screen());
+		Host.Run("click Rino Piccolo Sport front bumper _catbody");
+		Host.Run("wait 1.5");
+		carPart bumper = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("bumper_front");
+		Assert.False(bumper.unmounted);
+		Assert.Equal(1051, bumper.tunedID);
+		Assert.Equal("bumper_front_sport", bumper.handle.name);
+		Assert.Equal(1008, InventoryBody.Get().GetSlotID(0));
+	}
+
+	[Fact]
+	public void SeatIsTunedToTheSportSeat()
+	{
+		Garage(new int[0]);
+		InventoryBody.Get().AddToSlot(102, 0.9f, true);
+		Host.Run("look Car/_Model/door_front_right");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Host.Run("look Car/seat_standard");
+		Host.Run("mouse 0.8");
+		Host.Run("wait 1.5");
+		Host.Run("key Alpha2");
+		Host.Run("look Car/seat_standard");
+		Host.Run("mouse 0.8");
+		Host.Run("click Sport seat _catbody");
+		Host.Run("wait 1.5");
+		carPart seat = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("seatRight");
+		Assert.Equal("seat_sport", seat.handle.name);
+		Assert.False(seat.unmounted);
+		Assert.Equal(101, InventoryBody.Get().GetSlotID(0));
+	}
+
+	[Fact]
 	public void InventoryShowsTheHoveredItemAndSells()
 	{
 		Garage(new int[0], (12, 1f), (13, 0.05f), (32, 0.5f));

@@ -1,0 +1,164 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The paint shop, the path test and the oil service in the garage, driven as a player would.</summary>
+public class PaintShopTests
+{
+	// Profile 0 (money, XP 1200, these unlocks) with a Rino Piccolo at a place (-1: none), then the garage.
+	static void Garage(int money, int place, params int[] unlocks)
+	{
+		World.Fresh();
+		Saves.Profile(money, 1200, unlocks);
+		if (place >= 0) Saves.Car("#CarSetup1", "car_RinoPiccolo", place);
+		Saves.Enter("garaz");
+	}
+
+	static CarLoader Car() { return CarLoaderPlaces.Get().carLoaders[0]; }
+
+	static int Money() { return int.Parse(Host.Screen().Split("GUI/Stats/Money: ")[1].Split(' ')[0]); }
+
+	static string Click(string wallThing)
+	{
+		Host.Run("look " + wallThing);
+		Host.Run("mouse 0");
+		Host.Run("wait 2.5");
+		return Host.Screen();
+	}
+
+	static void Bay()
+	{
+		for (int i = 0; i < 2; i++) { Host.Run("look engine_i4/zone"); Host.Run("mouse 0"); Host.Run("wait 1.5"); }
+	}
+
+	// The engine bay worked on, a part in it clicked (the camera turns to it) and held.
+	static void Hold(string part)
+	{
+		Bay();
+		Host.Run("look " + part);
+		Host.Run("mouse 0");
+		Host.Run("wait 1");
+		Host.Run("look " + part);
+		Host.Run("mouse 1");
+	}
+
+	[Fact]
+	public void PaintACarPayAndLeave()
+	{
+		Garage(5000, 3, 0);
+		string shop = Click("Wall/PaintDoor");
+		Assert.Contains("GUI/PaintShop/Cost: 500 $", shop);
+		Host.Run("slide GUI/PaintShop/Hue 0.5");
+		Host.Run("slide GUI/PaintShop/Saturation 0.8");
+		Assert.Contains("GUI/PaintShop/Cost: 1500 $", Host.Screen());
+		Host.Run("click GUI/PaintShop/Paint");
+		Assert.Contains("question: Paint the car for 1500 $?", Host.Screen());
+		Host.Run("click AskWindow(Clone)/YesButton");
+		Host.Run("wait 1.5");
+		Assert.Contains("GUI/Stats/Money: 3500 $", Host.Screen());
+		Assert.Contains("GUI/Stats/XP: 1202", Host.Screen());
+		Assert.True(Car().color.r < 0.5f && Car().color.g > 0.7f);
+		Host.Run("click GUI/PaintShop/Original");
+		Assert.Contains("GUI/PaintShop/Cost: 500 $", Host.Screen());
+		Host.Run("click GUI/PaintShop/Leave");
+		Host.Run("wait 3");
+		Assert.Equal(2, Car().GetPlaceNo());
+		// back in the garage on foot: the next paint job can start (place 3 is empty now)
+		Assert.Contains("There is no car in the paint shop", Click("Wall/PaintDoor"));
+	}
+
+	[Fact]
+	public void PaintShopRefusesAnEmptyPlaceOrShortMoney()
+	{
+		Garage(5000, -1, 0);
+		Assert.Contains("There is no car in the paint shop", Click("Wall/PaintDoor"));
+		Garage(400, 3, 0);
+		Click("Wall/PaintDoor");
+		Host.Run("click GUI/PaintShop/Paint");
+		Assert.Contains("Not enough money.", Host.Screen());
+		Assert.Contains("GUI/Stats/Money: 400 $", Host.Screen());
+	}
+
+	[Fact]
+	public void PathTestBarsReportAndXp()
+	{
+		Garage(5000, 4, 2);
+		Assert.Contains("_Command: Drive forward to the first mark", Click("Wall/PathDoor"));
+		Host.Run("axis Vertical 1 2.7");
+		Host.Run("wait 2.2");
+		Assert.Contains("Front brakes: hold the brake", Host.Screen());
+		Host.Run("axis Vertical -1 2.2");
+		Host.Run("wait 2.2");
+		Assert.Contains("RightPanel/_BLeftVal: 100.0", Host.Screen());
+		Host.Run("axis Vertical 1 2.8");
+		Host.Run("wait 2.2");
+		Host.Run("axis Vertical -1 2.2");
+		Host.Run("wait 2.2");
+		Host.Run("axis Vertical 1 4.4");
+		Host.Run("wait 7.2");
+		Assert.Contains("RightPanel/_SRightVal: 100.0", Host.Screen());
+		Host.Run("axis Vertical 1 2.8");
+		Host.Run("wait 11.2");
+		string report = Host.Screen();
+		Assert.Contains("PartName: Brake pads", report);
+		Assert.Contains("PartName: Shock absorber", report);
+		Assert.Contains("GUI/Stats/XP: 1202", report);
+		Assert.Equal(2, Car().GetPlaceNo());
+		Host.Run("key Escape");
+		Assert.Contains("There is no car on the path test", Click("Wall/PathDoor"));
+	}
+
+	[Fact]
+	public void OilDrainRefillDipstickBinAndZero()
+	{
+		Garage(5000, 2);
+		Car().SetOilLevelAndCondition(0.5f, 0.2f);
+		// the filler cap: pour for 3 s, Escape pays for what went in
+		Hold("engine_i4/oil_filler_cap");
+		Assert.Contains("Hold the mouse button to pour the oil", Host.Screen());
+		Host.Run("mouse 3");
+		Host.Run("key Escape");
+		Host.Run("wait 1");
+		float level = Car().GetOilLevel();
+		Assert.True(level > 0.7f);
+		int paid = 5000 - Money();
+		Assert.InRange(paid, 1, (int)((level - 0.5f) * 20));
+		// the dipstick shows the level
+		Host.Run("key Escape");
+		Hold("engine_i4/dipstick");
+		Assert.Contains("GUI/InspectOil/root/Label", Host.Screen());
+		Assert.Equal(1 - level * 0.7f, GameObject.Find("TexFull").GetComponent<NGUI_ClipTexture>().amount, 3);
+		Host.Run("key Escape");
+		// drained onto the floor: a fine
+		PartScript plug = GameObject.Find("engine_i4/oil_drain_plug").GetComponent<PartScript>();
+		plug.ActionUnMount(); // a hold on the plug (the orbit camera turns off it before a hold ends)
+		Host.Run("wait 8");
+		Host.Run("key Escape");
+		Assert.Equal(0, Car().GetOilLevel());
+		Assert.Equal(4900 - paid, Money());
+		// the oil bin carried under the car and put down; drained into it: no fine
+		Host.Run("look OlejPojemnik/utylizacja_oleju");
+		Host.Run("mouse 0");
+		Host.Run("wait 1.5");
+		Host.Run("look engine_i4/oil_drain_plug");
+		Vector3 to = plug.transform.position;
+		to.y = 0;
+		Host.Run("axis Vertical 1 " + ((to.magnitude - 0.15f) / 2).ToString(CultureInfo.InvariantCulture));
+		Host.Run("mouse 0");
+		Host.Run("wait 0.5");
+		Assert.False(GameScript.Get().GetHaveOilBin());
+		Car().SetOilLevelAndCondition(0.5f, 0.2f);
+		Bay();
+		plug.ActionUnMount();
+		Host.Run("wait 5");
+		Host.Run("key Escape");
+		Assert.Equal(0, Car().GetOilLevel());
+		Assert.Equal(4900 - paid, Money());
+		// zeroed from the dipstick panel, with oil in: a fine
+		Car().SetOilLevelAndCondition(0.5f, 0.2f);
+		Hold("engine_i4/dipstick");
+		Host.Run("click GUI/InspectOil/root/ZeroOil");
+		Assert.Equal(0, Car().GetOilLevel());
+		Assert.Equal(4800 - paid, Money());
+	}
+}
