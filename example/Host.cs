@@ -1,6 +1,7 @@
 // The host's entry points for the program and the tests: a fresh world at scene 0, one driver command at a time.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class Host
@@ -20,6 +21,15 @@ public static class Host
 		}
 		Application.LoadLevel(0);
 		Engine.Step();
+	}
+
+	/// <summary>The game reads its command line with Environment.GetCommandLineArgs(): make it the program name and these arguments.</summary>
+	public static void SetGameArgs(string[] gameArgs)
+	{
+		string[] all = new string[gameArgs.Length + 1];
+		all[0] = Environment.GetCommandLineArgs()[0];
+		gameArgs.CopyTo(all, 1);
+		typeof(Environment).GetField("s_commandLineArgs", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, all);
 	}
 
 	/// <summary>Runs one driver command and returns what it prints.</summary>

@@ -1,20 +1,12 @@
 // The console host: starts scene 0 and runs the driver commands of a script (standard input without one).
 using System;
 using System.IO;
-using System.Reflection;
 
 public static class Program
 {
 	public static int Main(string[] args)
 	{
-		// The game reads its own command line with Environment.GetCommandLineArgs(): give it
-		// the program name and the arguments after SCRIPT.
-		string[] all = Environment.GetCommandLineArgs();
-		string[] game = new string[Math.Max(1, args.Length)];
-		game[0] = all[0];
-		Array.Copy(args, Math.Min(1, args.Length), game, 1, Math.Max(0, args.Length - 1));
-		FieldInfo f = typeof(Environment).GetField("s_commandLineArgs", BindingFlags.Static | BindingFlags.NonPublic);
-		if (f != null) f.SetValue(null, game);
+		Host.SetGameArgs(args.Length > 1 ? args[1..] : new string[0]);
 
 		TextReader script = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		Host.Start();

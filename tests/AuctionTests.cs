@@ -1,52 +1,5 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
-
-/// <summary>Reaching a state fast: the save files written as GlobalData and GameScript write them,
-/// then a scene entered through Loading.LoadScene.</summary>
-public static class Saves
-{
-	/// <summary>Profile 0 with this money, XP and garage unlocks (GameScript.garageUnLocks indices).</summary>
-	public static void Profile(int money, int xp, params int[] unlocks)
-	{
-		GameSettings.selectedProfile = 0;
-		ES2.Save(0, "selectedProfile");
-		GlobalData.money = money;
-		GlobalData.xp = xp;
-		GlobalData.Stats_CarsOwned = 0;
-		GlobalData.Get().SaveGlobals();
-		GlobalData.Get().LoadGlobals();
-		bool[] u = new bool[30];
-		foreach (int i in unlocks) u[i] = true;
-		ES2.Save(0, "profile0/garage?tag=lifter0pos");
-		ES2.Save(0, "profile0/garage?tag=lifter1pos");
-		ES2.Save(u, "profile0/garage?tag=garageUnLocks");
-		ES2.Save(new bool[27], "profile0/garage?tag=skillUnLocks");
-		ES2.Save(new bool[] { true, true, true, true, true, true, true, true, true, true }, "profile0/garage?tag=tutorial");
-	}
-
-	/// <summary>A car file ("parking3", "#CarSetup1") as CarLoader.SaveCarToFile writes it.</summary>
-	public static void Car(string file, string car, int place)
-	{
-		CarLoader loader = new GameObject("SaveCar").AddComponent<CarLoader>();
-		loader.carToLoad = string.Empty;
-		loader.StartCoroutine(loader.LoadCar(car));
-		Host.Run("frames 5");
-		loader.SetupLoadPlace(place);
-		loader.SaveCarToFile(file, place == 10);
-		loader.DeleteCar();
-		Object.Destroy(loader.gameObject);
-		Host.Run("frames 1");
-	}
-
-	public static bool Exists(string file) { return ES2.Exists("profile0/" + file); }
-
-	public static void Enter(string scene)
-	{
-		Loading.LoadScene(scene);
-		Host.Run("wait 3");
-	}
-}
 
 public class AuctionTests
 {
@@ -54,10 +7,7 @@ public class AuctionTests
 	static string GoToAuction()
 	{
 		Saves.Enter("garaz");
-		Host.Run("look Wall/Auction");
-		Host.Run("mouse 0");
-		Host.Run("wait 2");
-		return Host.Screen();
+		return World.Use("Wall/Auction", "wait 2");
 	}
 
 	[Fact]

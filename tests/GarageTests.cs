@@ -4,19 +4,12 @@ using Xunit;
 /// <summary>The garage, entered through the menu's Continue, driven as a player would.</summary>
 public class GarageTests
 {
-	// Profile 0 named Tester, as the menu makes it.
-	static void Profile(params int[] unlocks)
-	{
-		Saves.Profile(5000, 1200, unlocks);
-		ES2.Save("Tester", "profile0/name");
-	}
-
 	// Profile 0 (money 5000, XP 1200) with these unlocks and cars ("#CarSetupN"
 	// at a place; a customer's car when asked), then a restart and Continue from the menu.
 	static void Continue(int[] unlocks, params (string file, int place, bool customer)[] cars)
 	{
 		World.Fresh();
-		Profile(unlocks);
+		Saves.NamedProfile(unlocks);
 		foreach (var c in cars)
 		{
 			Saves.Car(c.file, "car_RinoPiccolo", c.place);
@@ -28,8 +21,7 @@ public class GarageTests
 	static void Restart()
 	{
 		Host.Start();
-		Host.Run("key Escape");
-		Host.Run("wait 1.5");
+		World.SkipIntro();
 		Host.Run("click Continue");
 		Host.Run("wait 3");
 	}
@@ -41,7 +33,7 @@ public class GarageTests
 	public void ContinueBringsBackCarsLiftersUnlocksAndStatus()
 	{
 		World.Fresh();
-		Profile(0);
+		Saves.NamedProfile(0);
 		ES2.Save(1, "profile0/garage?tag=lifter0pos");
 		ES2.Save(new bool[10], "profile0/garage?tag=tutorial");
 		Saves.Car("#CarSetup1", "car_RinoPiccolo", 0);
@@ -72,6 +64,12 @@ public class GarageTests
 		Assert.Contains("GUI/Hint/Name: Hood", screen);
 		Assert.Contains("GUI/Hint/Action2: Hold: take off", screen);
 		Assert.Contains("GUI/CarPanel/Keys: [M] Move car", screen);
+		Host.Run("look Car/_Model/door_front_right");
+		screen = Host.Screen();
+		Assert.Contains("GUI/Hint/Name: Front right door", screen);
+		Assert.Contains("GUI/Hint/Action1: Click: open / close", screen);
+		Host.Run("look Car/_Model/fender_front_right");
+		Assert.DoesNotContain("GUI/Hint/Action1", Host.Screen());
 		Host.Run("look Wall/Phone");
 		screen = Host.Screen();
 		Assert.Contains("GUI/Hint/Name: Phone (click: orders)", screen);
@@ -82,37 +80,17 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void FrontDoorHintSaysClickAndHoldNotTheSeat()
-	{
-		Continue(new int[0], ("#CarSetup1", 2, false));
-		Host.Run("look Car/_Model/door_front_right");
-		string screen = Host.Screen();
-		Assert.Contains("GUI/Hint/Name: Front right door", screen);
-		Assert.Contains("GUI/Hint/Action1: Click: open / close", screen);
-		Host.Run("look Car/_Model/fender_front_right");
-		Assert.DoesNotContain("GUI/Hint/Action1", Host.Screen());
-	}
-
-	[Fact]
 	public void HoodDoorAndTrunkOpenAndClose()
 	{
 		Continue(new int[0], ("#CarSetup1", 2, false));
-		Host.Run("look Car/_Model/hood");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		World.Use("Car/_Model/hood", "wait 1.5");
 		Assert.True(Car(0).GetPartInfo("hood").switched);
 		Assert.Equal(70f, GameObject.Find("Car/_Model/hood").transform.localEulerAngles.z, 0);
-		Host.Run("look Car/_Model/trunk");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		World.Use("Car/_Model/trunk", "wait 1.5");
 		Assert.True(Car(0).GetPartInfo("trunk").switched);
-		Host.Run("look Car/_Model/door_rear_right");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		World.Use("Car/_Model/door_rear_right", "wait 1.5");
 		Assert.True(Car(0).GetPartInfo("door_rear_right").switched);
-		Host.Run("look Car/_Model/hood");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		World.Use("Car/_Model/hood", "wait 1.5");
 		Assert.False(Car(0).GetPartInfo("hood").switched);
 		Assert.Equal(0f, GameObject.Find("Car/_Model/hood").transform.localEulerAngles.z, 0);
 	}
@@ -161,9 +139,7 @@ public class GarageTests
 		Host.Run("key M");
 		Host.Run("click GUI/MoveCar/Lifter1");
 		float y = Car(0).GetRootPosition().y;
-		Host.Run("look Wall/LifterControl1");
-		Host.Run("mouse 0");
-		Host.Run("wait 3.5");
+		World.Use("Wall/LifterControl1", "wait 3.5");
 		Assert.Equal(y + 1.5f, Car(0).GetRootPosition().y, 2);
 		Assert.True(Car(0).IsCarOnLifterUp());
 		Host.Run("mouse 0");

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,8 +12,7 @@ public class MenuTests
 		GameSettings.selectedProfile = -1;
 		GameSettings.selectedProfileName = string.Empty;
 		World.Fresh();
-		Host.Run("key Escape");
-		Host.Run("wait 1.5");
+		World.SkipIntro();
 	}
 
 	[Fact]
@@ -43,11 +41,9 @@ public class MenuTests
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
 		Assert.Equal("Polish", PlayerPrefs.GetString("Language"));
 
-		FieldInfo args = typeof(Environment).GetField("s_commandLineArgs", BindingFlags.Static | BindingFlags.NonPublic);
-		object old = args.GetValue(null);
-		args.SetValue(null, new[] { "game", "resetSettings" });
+		Host.SetGameArgs(new[] { "resetSettings" });
 		try { Host.Start(); }
-		finally { args.SetValue(null, old); }
+		finally { Host.SetGameArgs(new string[0]); }
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
 		Assert.Equal("English", PlayerPrefs.GetString("Language"));
 	}
@@ -119,8 +115,7 @@ public class MenuTests
 		GlobalData.money = 700;
 		GlobalData.Get().SaveGame();
 		Host.Start();
-		Host.Run("key Escape");
-		Host.Run("wait 1.5");
+		World.SkipIntro();
 		Host.Run("click UI/Main/Continue");
 		Host.Run("wait 1.2");
 		Assert.Equal("loading", Application.loadedLevelName);
@@ -213,8 +208,7 @@ public class MenuTests
 		Host.Run("key Q");
 		Assert.Equal(InputCode.Q, Rebind.keys.Dictionary["Forward"][0]);
 		Host.Start();
-		Host.Run("key Escape");
-		Host.Run("wait 1.5");
+		World.SkipIntro();
 		Host.Run("gui Game Settings");
 		Assert.Equal("gui Q: pressed", Host.Run("gui Q"));
 		Host.Run("gui Restore default settings");

@@ -9,8 +9,7 @@ public class OrderTests
 	static void Garage()
 	{
 		World.Fresh();
-		Host.Run("key Escape");
-		Host.Run("wait 1.5");
+		World.SkipIntro();
 		Host.Run("type Input Tom");
 		Host.Run("click UI/Main/NewGame");
 		Host.Run("wait 4");
@@ -19,9 +18,7 @@ public class OrderTests
 
 	static void Phone()
 	{
-		Host.Run("look Wall/Phone");
-		Host.Run("mouse 0");
-		Host.Run("frames 1");
+		World.Use("Wall/Phone", "frames 1");
 	}
 
 	static void OrderInfo()
@@ -70,7 +67,7 @@ public class OrderTests
 		string screen = Host.Screen();
 		Assert.Contains("GUI/Stats/Jobs: 4", screen);
 		Assert.Contains("OrderItem0/carName: Rino Piccolo", screen);
-		Assert.Contains("OrderItem0/desc: - OD_Engine_Power_2", screen);
+		Assert.Contains("OrderItem0/desc: - The engine has lost power.", screen);
 		Assert.Contains("OrderItem3/label_xpinfo: Needs 3000 XP", screen);
 		Assert.DoesNotContain("OrderItem4", screen);
 		Host.Run("wait 40");
@@ -121,7 +118,7 @@ public class OrderTests
 		OrderInfo();
 		string screen = Host.Screen();
 		Assert.Contains("OrderInfo/OrderItem/carName: Rino Piccolo", screen);
-		Assert.Contains("JobParts/OrderJobPart(Clone)/desc: OD_Engine_Power_2", screen);
+		Assert.Contains("JobParts/OrderJobPart(Clone)/desc: The engine has lost power.", screen);
 		Assert.Contains("PartItems/0_Head gasket/PartName: Head gasket", screen);
 		Assert.Contains("OrderItem/incomeprice: 0 $", screen);
 
@@ -171,7 +168,13 @@ public class OrderTests
 	public void CarIsRefusedWhenNotAssembledWithoutBodyOrInWorseShape()
 	{
 		CarLoader car = Accepted();
-		foreach (PartScript p in OrderParts(car)) p.SetCondition(1f);
+		foreach (PartScript p in car.GetRoot().GetComponentsInChildren(typeof(PartScript))) p.SetCondition(0.05f);
+		OrderInfo();
+		Host.Run("click GUI/OrderInfo/OrderItem/YesButton");
+		Assert.Contains("The car is in worse shape than it came in.", Host.Screen());
+		Assert.Equal(2000, GlobalData.money);
+		Host.Run("key Escape");
+		Host.Run("key Escape");
 
 		car.TakeOffCarPartFromSave(5);
 		OrderInfo();
@@ -185,18 +188,6 @@ public class OrderTests
 		Host.Run("click GUI/OrderInfo/OrderItem/YesButton");
 		Assert.Contains("The car is not assembled.", Host.Screen());
 		Assert.Contains("Missing: Oil filter", Host.Screen());
-		Assert.NotNull(Customer());
-	}
-
-	[Fact]
-	public void CarInWorseShapeIsRefused()
-	{
-		CarLoader car = Accepted();
-		foreach (PartScript p in car.GetRoot().GetComponentsInChildren(typeof(PartScript))) p.SetCondition(0.05f);
-		OrderInfo();
-		Host.Run("click GUI/OrderInfo/OrderItem/YesButton");
-		Assert.Contains("The car is in worse shape than it came in.", Host.Screen());
-		Assert.Equal(2000, GlobalData.money);
 		Assert.NotNull(Customer());
 	}
 

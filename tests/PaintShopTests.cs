@@ -1,43 +1,20 @@
 using System.Globalization;
 using UnityEngine;
+using static World;
 using Xunit;
 
 /// <summary>The paint shop, the path test and the oil service in the garage, driven as a player would.</summary>
 public class PaintShopTests
 {
-	// Profile 0 (money, XP 1200, these unlocks) with a Rino Piccolo at a place (-1: none), then the garage.
-	static void Garage(int money, int place, params int[] unlocks)
-	{
-		World.Fresh();
-		Saves.Profile(money, 1200, unlocks);
-		if (place >= 0) Saves.Car("#CarSetup1", "car_RinoPiccolo", place);
-		Saves.Enter("garaz");
-	}
-
 	static CarLoader Car() { return CarLoaderPlaces.Get().carLoaders[0]; }
 
 	static int Money() { return int.Parse(Host.Screen().Split("GUI/Stats/Money: ")[1].Split(' ')[0]); }
 
-	static string Click(string wallThing)
-	{
-		Host.Run("look " + wallThing);
-		Host.Run("mouse 0");
-		Host.Run("wait 2.5");
-		return Host.Screen();
-	}
-
-	static void Bay()
-	{
-		for (int i = 0; i < 2; i++) { Host.Run("look engine_i4/zone"); Host.Run("mouse 0"); Host.Run("wait 1.5"); }
-	}
-
 	// The engine bay worked on, a part in it clicked (the camera turns to it) and held.
 	static void Hold(string part)
 	{
-		Bay();
-		Host.Run("look " + part);
-		Host.Run("mouse 0");
-		Host.Run("wait 1");
+		EngineBay();
+		Use(part, "wait 1");
 		Host.Run("look " + part);
 		Host.Run("mouse 1");
 	}
@@ -45,8 +22,8 @@ public class PaintShopTests
 	[Fact]
 	public void PaintACarPayAndLeave()
 	{
-		Garage(5000, 3, 0);
-		string shop = Click("Wall/PaintDoor");
+		Saves.Garage(5000, 1200, 3, 0);
+		string shop = Use("Wall/PaintDoor", "wait 2.5");
 		Assert.Contains("GUI/PaintShop/Cost: 500 $", shop);
 		Host.Run("slide GUI/PaintShop/Hue 0.5");
 		Host.Run("slide GUI/PaintShop/Saturation 0.8");
@@ -64,16 +41,16 @@ public class PaintShopTests
 		Host.Run("wait 3");
 		Assert.Equal(2, Car().GetPlaceNo());
 		// back in the garage on foot: the next paint job can start (place 3 is empty now)
-		Assert.Contains("There is no car in the paint shop", Click("Wall/PaintDoor"));
+		Assert.Contains("There is no car in the paint shop", Use("Wall/PaintDoor", "wait 2.5"));
 	}
 
 	[Fact]
 	public void PaintShopRefusesAnEmptyPlaceOrShortMoney()
 	{
-		Garage(5000, -1, 0);
-		Assert.Contains("There is no car in the paint shop", Click("Wall/PaintDoor"));
-		Garage(400, 3, 0);
-		Click("Wall/PaintDoor");
+		Saves.Garage(5000, 1200, -1, 0);
+		Assert.Contains("There is no car in the paint shop", Use("Wall/PaintDoor", "wait 2.5"));
+		Saves.Garage(400, 1200, 3, 0);
+		Use("Wall/PaintDoor", "wait 2.5");
 		Host.Run("click GUI/PaintShop/Paint");
 		Assert.Contains("Not enough money.", Host.Screen());
 		Assert.Contains("GUI/Stats/Money: 400 $", Host.Screen());
@@ -82,8 +59,8 @@ public class PaintShopTests
 	[Fact]
 	public void PathTestBarsReportAndXp()
 	{
-		Garage(5000, 4, 2);
-		Assert.Contains("_Command: Drive forward to the first mark", Click("Wall/PathDoor"));
+		Saves.Garage(5000, 1200, 4, 2);
+		Assert.Contains("_Command: Drive forward to the first mark", Use("Wall/PathDoor", "wait 2.5"));
 		Host.Run("axis Vertical 1 2.7");
 		Host.Run("wait 2.2");
 		Assert.Contains("Front brakes: hold the brake", Host.Screen());
@@ -105,13 +82,13 @@ public class PaintShopTests
 		Assert.Contains("GUI/Stats/XP: 1202", report);
 		Assert.Equal(2, Car().GetPlaceNo());
 		Host.Run("key Escape");
-		Assert.Contains("There is no car on the path test", Click("Wall/PathDoor"));
+		Assert.Contains("There is no car on the path test", Use("Wall/PathDoor", "wait 2.5"));
 	}
 
 	[Fact]
 	public void OilDrainRefillDipstickBinAndZero()
 	{
-		Garage(5000, 2);
+		Saves.Garage(5000, 1200, 2);
 		Car().SetOilLevelAndCondition(0.5f, 0.2f);
 		// the filler cap: pour for 3 s, Escape pays for what went in
 		Hold("engine_i4/oil_filler_cap");
@@ -137,9 +114,7 @@ public class PaintShopTests
 		Assert.Equal(0, Car().GetOilLevel());
 		Assert.Equal(4900 - paid, Money());
 		// the oil bin carried under the car and put down; drained into it: no fine
-		Host.Run("look OlejPojemnik/utylizacja_oleju");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		Use("OlejPojemnik/utylizacja_oleju", "wait 1.5");
 		Host.Run("look engine_i4/oil_drain_plug");
 		Vector3 to = plug.transform.position;
 		to.y = 0;
@@ -148,7 +123,7 @@ public class PaintShopTests
 		Host.Run("wait 0.5");
 		Assert.False(GameScript.Get().GetHaveOilBin());
 		Car().SetOilLevelAndCondition(0.5f, 0.2f);
-		Bay();
+		EngineBay();
 		plug.ActionUnMount();
 		Host.Run("wait 5");
 		Host.Run("key Escape");

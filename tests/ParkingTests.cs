@@ -10,10 +10,7 @@ public class ParkingTests
 	static string OpenParkingMenu()
 	{
 		Saves.Enter("garaz");
-		Host.Run("look Wall/ParkingDoor");
-		Host.Run("mouse 0");
-		Host.Run("wait 1");
-		return Host.Screen();
+		return World.Use("Wall/ParkingDoor", "wait 1");
 	}
 
 	[Fact]

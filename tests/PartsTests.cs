@@ -11,7 +11,6 @@ public class PartsTests
 	{
 		World.Fresh();
 		Saves.Profile(5000, 1200);
-		ES2.Save(new bool[] { true, true, true, true, true, true, true, true, true, true }, "profile0/garage?tag=tutorial");
 		bool[] s = new bool[27];
 		foreach (int i in skills) s[i] = true;
 		ES2.Save(s, "profile0/garage?tag=skillUnLocks");
@@ -22,22 +21,10 @@ public class PartsTests
 		ES2.Save(conditions, "profile0/inventory?tag=slotCondition");
 		Saves.Car("#CarSetup1", "car_RinoPiccolo", 2);
 		Host.Start();
-		Host.Run("key Escape");
-		Host.Run("wait 1.5");
+		World.SkipIntro();
 		Host.Run("type Input Tom");
 		Host.Run("click Continue");
 		Host.Run("wait 3");
-	}
-
-	// Opens the hood and clicks the engine bay: the parts can be picked.
-	static void EngineBay()
-	{
-		Host.Run("look engine_i4/zone");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
-		Host.Run("look engine_i4/zone");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
 	}
 
 	static PartScript Part(string path) { return GameObject.Find(path).GetComponent<PartScript>(); }
@@ -46,7 +33,7 @@ public class PartsTests
 	public void WorkOnAZoneOnlyReachesWhatTheLifterAllows()
 	{
 		Garage(new int[0]);
-		EngineBay();
+		World.EngineBay();
 		Host.Run("look engine_i4/valve_cover");
 		string screen = Host.Screen();
 		Assert.Contains("GUI/PartsPanel/Mode1: [1] Take off", screen);
@@ -54,9 +41,7 @@ public class PartsTests
 		Assert.DoesNotContain("GUI/Hint/Bonus", screen);
 		Host.Run("key Escape");
 		Host.Run("wait 1");
-		Host.Run("look FRSusp/zone");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		World.Use("FRSusp/zone", "wait 1.5");
 		Host.Run("look FRSusp/brake_disc");
 		Assert.Contains("GUI/Hint/Bonus: Reach it with the car on a lifter.", Host.Screen());
 		Host.Run("mouse 1");
@@ -67,14 +52,12 @@ public class PartsTests
 	public void TakeAPartOffBoltByBoltIntoTheInventory()
 	{
 		Garage(new int[0]);
-		EngineBay();
+		World.EngineBay();
 		// the spark plug is held back by the valve cover
 		Host.Run("look engine_i4/spark_plug");
 		Host.Run("mouse 1");
 		Assert.False(Part("engine_i4/spark_plug").IsUnmounted());
-		Host.Run("look engine_i4/valve_cover");
-		Host.Run("mouse 0");
-		Host.Run("wait 1");
+		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("mouse 0.6");
 		Assert.Contains("GUI/Hint/Action1: Hold: turn the bolt out", Host.Screen());
 		Host.Run("mouse 0.6");
@@ -87,16 +70,12 @@ public class PartsTests
 	public void PutAPartOnFromTheInventory()
 	{
 		Garage(new int[0]);
-		EngineBay();
-		Host.Run("look engine_i4/valve_cover");
-		Host.Run("mouse 0");
-		Host.Run("wait 1");
+		World.EngineBay();
+		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("mouse 1.2");
 		Assert.True(Part("engine_i4/valve_cover").IsUnmounted());
 		Host.Run("key Alpha2");
-		Host.Run("look engine_i4/valve_cover");
-		Host.Run("mouse 0");
-		Host.Run("wait 1");
+		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("mouse 0.6");
 		Assert.Contains("GUI/InventoryMount/Scroll/List/Valve cover _cat0", Host.Screen());
 		Host.Run("click Valve cover _cat0");
@@ -110,7 +89,7 @@ public class PartsTests
 	public void ToolsReportThePartsTheyCheckWithTheirCondition()
 	{
 		Garage(new[] { 20 });
-		EngineBay();
+		World.EngineBay();
 		Host.Run("key Alpha3");
 		// no skill 21: the compression tester stays away
 		Host.Run("key F2");
@@ -154,9 +133,7 @@ public class PartsTests
 	{
 		Garage(new int[0]);
 		InventoryBody.Get().AddToSlot(102, 0.9f, true);
-		Host.Run("look Car/_Model/door_front_right");
-		Host.Run("mouse 0");
-		Host.Run("wait 1.5");
+		World.Use("Car/_Model/door_front_right", "wait 1.5");
 		Host.Run("look Car/seat_standard");
 		Host.Run("mouse 0.8");
 		Host.Run("wait 1.5");

@@ -1,36 +1,17 @@
 using UnityEngine;
+using static World;
 using Xunit;
 
 /// <summary>Garage services: upgrades, skills, customizing, the loan, tutorials, map, radio, photo
 /// mode, one's own car's info and sale, the console and the statistics.</summary>
 public class ServicesTests
 {
-	// Profile 0 with this money, XP and unlocks (tutorials seen), in the garage.
-	static void Garage(int money, int xp, params int[] unlocks)
-	{
-		World.Fresh();
-		Saves.Profile(money, xp, unlocks);
-		Saves.Enter("garaz");
-	}
-
-	// Click a thing in the garage and return the screen.
-	static string Use(string path)
-	{
-		Host.Run("look " + path);
-		Host.Run("mouse 0");
-		Host.Run("frames 2");
-		return Host.Screen();
-	}
-
 	static string Sprite(string path) { return GameObject.Find(path + "/Sprite").GetComponent<UISprite>().spriteName; }
 
 	[Fact]
 	public void UpgradesAreAskedPaidAndApplied()
 	{
-		World.Fresh();
-		Saves.Profile(150000, 10000, 8);
-		Saves.Car("#CarSetup1", "car_RinoPiccolo", 2);
-		Saves.Enter("garaz");
+		Saves.Garage(150000, 10000, 2, 8);
 		Assert.Contains("question: Upgrade the garage: | Paint shop | for 10000 $ ?", Use("Wall/PaintDoor"));
 		Host.Run("click YesButton");
 		Host.Run("frames 2");
@@ -65,10 +46,10 @@ public class ServicesTests
 	[Fact]
 	public void UpgradeIsRefusedWithoutXpFirstThenWithoutMoney()
 	{
-		Garage(100, 400);
+		Saves.Garage(100, 400, -1);
 		Assert.Contains("question: You need 500 XP for: | Spring compressor", Use("Wall/SpringPuller"));
 		Host.Run("click YesButton");
-		Garage(100, 600);
+		Saves.Garage(100, 600, -1);
 		Assert.Contains("question: You need 500 $ for: | Spring compressor", Use("Wall/SpringPuller"));
 		Host.Run("click YesButton");
 		Assert.False(GameScript.garageUnLocks[5]);
@@ -79,7 +60,7 @@ public class ServicesTests
 	[Fact]
 	public void ASkillPointBuysAToolboxSkill()
 	{
-		Garage(0, 1000);
+		Saves.Garage(0, 1000, -1);
 		Assert.Contains("GUI/ToolboxMenu/Points: 1", Use("Wall/Toolbox"));
 		Assert.Equal("no", Sprite("GUI/ToolboxMenu/OBD"));
 		Host.Run("click GUI/ToolboxMenu/OBD");
@@ -93,14 +74,14 @@ public class ServicesTests
 	[Fact]
 	public void SkillsAreRefusedWithoutPointsOrWhenBoughtAndRepairGoesInOrder()
 	{
-		Garage(0, 999);
+		Saves.Garage(0, 999, -1);
 		Use("Wall/Toolbox");
 		Host.Run("click GUI/ToolboxMenu/Tablet");
 		Assert.Contains("question: No skill points left.", Host.Screen());
 		Host.Run("click YesButton");
 		Assert.False(GameScript.Get().GetSkillUnLocks(3));
 
-		Garage(0, 3000);
+		Saves.Garage(0, 3000, -1);
 		Use("Wall/Toolbox");
 		Assert.StartsWith("refused", Host.Run("click GUI/ToolboxMenu/Repair2"));
 		Host.Run("click GUI/ToolboxMenu/Repair1");
@@ -116,7 +97,7 @@ public class ServicesTests
 	[Fact]
 	public void CustomizingUnlocksAnOptionAndStepsItsMaterials()
 	{
-		Garage(0, 2000);
+		Saves.Garage(0, 2000, -1);
 		Assert.Contains("GUI/CustomizeGarage/Slot0: Option 0", Use("Wall/Customize"));
 		Assert.StartsWith("refused", Host.Run("click GUI/CustomizeGarage/Next0"));
 		Host.Run("click GUI/CustomizeGarage/Slot0");
@@ -140,7 +121,7 @@ public class ServicesTests
 	[Fact]
 	public void BankLoanIsAskedPaidAndCountedOnce()
 	{
-		Garage(2000, 0);
+		Saves.Garage(2000, 0, -1);
 		Assert.Contains("AskWindowPC(Clone)/question: Take a bank loan of 2000 $?", Use("Wall/BankLoan"));
 		Host.Run("click YesButton");
 		Host.Run("frames 1");
@@ -178,7 +159,7 @@ public class ServicesTests
 	[Fact]
 	public void MapRadioAndPhotoMode()
 	{
-		Garage(2000, 0);
+		Saves.Garage(2000, 0, -1);
 		Assert.Contains("GUI/Map/Title: Map", Use("Wall/Map"));
 		Assert.True(GameObject.Find("Tools").transform.Find("MapOverlay").gameObject.activeSelf);
 		Host.Run("key Escape");
@@ -218,10 +199,7 @@ public class ServicesTests
 	// One's own car (as new) at the arrival place, its info opened with O.
 	static string CarInfo(float oil)
 	{
-		World.Fresh();
-		Saves.Profile(1000, 100);
-		Saves.Car("#CarSetup1", "car_RinoPiccolo", 2);
-		Saves.Enter("garaz");
+		Saves.Garage(1000, 100, 2);
 		CarLoaderPlaces.Get().carLoaders[0].SetOilLevelAndCondition(oil, 1);
 		Host.Run("look Car/_Model/hood");
 		Host.Run("key O");
@@ -271,7 +249,7 @@ public class ServicesTests
 	[Fact]
 	public void ConsoleGivesMoneyXpAndFlight()
 	{
-		Garage(2000, 0);
+		Saves.Garage(2000, 0, -1);
 		Host.Run("key Escape");
 		Host.Run("frames 1");
 		Assert.Contains("GUI/Pause/CarsSold: 0", Host.Screen());

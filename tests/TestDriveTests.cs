@@ -8,8 +8,7 @@ public class TestDriveTests
 	static void GarageCar(bool oil)
 	{
 		World.Fresh();
-		Saves.Profile(5000, 1200);
-		ES2.Save("Tester", "profile0/name");
+		Saves.NamedProfile();
 		Saves.Car("#CarSetup1", "car_RinoPiccolo", 2);
 		ES2.Save(oil ? 1f : 0f, "profile0/#CarSetup1?tag=carOilLevel");
 	}
