@@ -43,10 +43,7 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index) { Engine.RequestLoad(index, false); }
 		public static void LoadLevel(string name) { Engine.RequestLoad(Engine.SceneIndex(name), false); }
-		public static void LoadLevelAdditive(int index) { Engine.RequestLoad(index, true); }
 		public static void LoadLevelAdditive(string name) { Engine.RequestLoad(Engine.SceneIndex(name), true); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Engine.RequestLoad(index, false); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(Engine.SceneIndex(name), false); }
 
 		public static void Quit() { Engine.QuitRequested = true; }
 	}

@@ -1,7 +1,7 @@
 // Stand-in for the UnityEngine engine API (AudioSource, AudioClip, AudioListener, AudioSettings, FFTWindow): plays nothing; a source is playing for its clip's length of game time.
 namespace UnityEngine
 {
-    public enum FFTWindow { Rectangular = 0, Triangle = 1, Hamming = 2, Hanning = 3, Blackman = 4, BlackmanHarris = 5 }
+    public enum FFTWindow { BlackmanHarris = 5 }
 
     public class AudioClip : Object
     {

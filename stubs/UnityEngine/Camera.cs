@@ -1,11 +1,11 @@
 // Stand-in for the UnityEngine engine API (Camera): keeps its settings, renders nothing; ScreenPointToRay by pin-hole projection.
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1 }
 
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
+    public enum DepthTextureMode { None = 0, DepthNormals = 2 }
 
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
+    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0 }
 
     public class Camera : Behaviour
     {

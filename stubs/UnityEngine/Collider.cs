@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine API (Collider, BoxCollider, SphereCollider, MeshCollider): boxes for ray tests and triggers.
+// Stand-in for the UnityEngine engine API (Collider, BoxCollider, MeshCollider): boxes for ray tests and triggers.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -100,10 +100,6 @@ namespace UnityEngine
 
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize { get { return size; } }
-    }
-
-    public class SphereCollider : Collider
-    {
     }
 
     public class MeshCollider : Collider

@@ -16,19 +16,14 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_go.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }
-		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return m_go.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return m_go.GetComponentsInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_go.GetComponentsInChildren(type, includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
 
 		// Unity 4 shortcut properties.
 		public Renderer renderer { get { return m_go.renderer; } }

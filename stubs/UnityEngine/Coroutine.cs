@@ -32,10 +32,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
-		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
-		public int priority;
-		public bool allowSceneActivation = true;
 	}
 
 	public static partial class Engine
@@ -130,16 +126,6 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
 		{
 			invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.time + time, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(p => p.owner == owner && (method == null || p.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(p => p.owner == owner && (method == null || p.method == method));
 		}
 
 		static void RunInvokes()

@@ -1,7 +1,7 @@
 // Stand-in for the UnityEngine engine API (Event, EventType): the current interface event: the key or mouse button the host's driver pressed in this frame, else a repaint.
 namespace UnityEngine
 {
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7 }
 
     public class Event
     {

@@ -1,7 +1,7 @@
 // Stand-in for the UnityEngine engine API (GUI, immediate-mode interface): draws nothing; a button is pressed by the host's PressGuiButton.
 namespace UnityEngine
 {
-    public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
+    public enum ScaleMode { ScaleToFit = 2 }
 
     public static class GUI
     {

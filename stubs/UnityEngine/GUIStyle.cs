@@ -1,7 +1,7 @@
 // Stand-in for the UnityEngine engine API (GUIStyle, GUIStyleState, GUIContent, GUISkin, TextAnchor): style values kept, nothing drawn.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
+    public enum TextAnchor { UpperLeft = 0, MiddleCenter = 4 }
 
     public class GUIStyleState
     {

@@ -69,7 +69,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
 		public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
-		public Component AddComponent(string className) { return Engine.AddComponent(this, Engine.FindType(className)); }
 
 		public Component GetComponent(Type type)
 		{

@@ -34,7 +34,6 @@ namespace UnityEngine
 		// ------------------------------------------------ Unity API
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keys.Contains(k) && !prevKeys.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return !keys.Contains(k) && prevKeys.Contains(k); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(ToKeyCode(name)); }
 
 		// The key that went down in this frame (for Event.current), None when none did.

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public int value;
 
-        public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
     }
 }

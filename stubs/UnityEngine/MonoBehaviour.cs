@@ -20,7 +20,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 
 		public static void print(object message) { Debug.Log(message); }

@@ -41,7 +41,6 @@ namespace UnityEngine
 			Engine.QueueDestroy(obj, Time.time + t);
 		}
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -1,7 +1,7 @@
 // Stand-in for the UnityEngine engine API (Rigidbody, ForceMode): keeps the values given to it; no forces, no motion.
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Impulse = 1 }
 
     public class Rigidbody : Component
     {

@@ -21,6 +21,5 @@ namespace UnityEngine
 		}
 		internal static void Reset() { w = 1280; h = 720; showCursor = true; lockCursor = false; }
 		public static void SetResolution(int width, int height, bool full) { w = width; h = height; }
-		public static void SetResolution(int width, int height, bool full, int preferredRefreshRate) { SetResolution(width, height, full); }
 	}
 }

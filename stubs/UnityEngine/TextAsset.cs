@@ -3,6 +3,5 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
-		public string text = "";
 	}
 }
