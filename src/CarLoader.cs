@@ -1826,7 +1826,7 @@ public class CarLoader : MonoBehaviour {
 	public virtual void PutOnCarPart(string name) {
 		StartCoroutine(TakeOffCarPart(GetPartNumberFromName(name), false)) ;
 	}
-	public virtual int MountBodyPart(int id) { //puts on the unmounted panel that item id fits, 0 when none
+	public virtual int MountBodyPart(int id) { //puts on the unmounted panel whose item id is id, 0 when none
 		for(int no = 0; no < carParts.Length; no++)
 			if(carParts[no] != null && carParts[no].handle && carParts[no].unmounted && GetBodyPartID(no) == id) { StartCoroutine(TakeOffCarPart(no, false)) ; return 1 ; }
 		return 0 ;

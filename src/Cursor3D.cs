@@ -20,12 +20,7 @@ public class Cursor3D : MonoBehaviour
 
 	public static Cursor3D Get()
 	{
-		if (m_Instance == null)
-		{
-			m_Instance = (Cursor3D)FindObjectOfType(typeof(Cursor3D));
-			if (m_Instance == null)
-				m_Instance = (Cursor3D)new GameObject("Cursor3D").AddComponent(typeof(Cursor3D));
-		}
+		if (m_Instance == null) m_Instance = (Cursor3D)FindObjectOfType(typeof(Cursor3D));
 		return m_Instance;
 	}
 

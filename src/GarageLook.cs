@@ -18,12 +18,7 @@ public class GarageLook : MonoBehaviour
 
 	public static GarageLook Get()
 	{
-		if (m_Instance == null)
-		{
-			m_Instance = (GarageLook)FindObjectOfType(typeof(GarageLook));
-			if (m_Instance == null)
-				m_Instance = (GarageLook)new GameObject("GarageLook").AddComponent(typeof(GarageLook));
-		}
+		if (m_Instance == null) m_Instance = (GarageLook)FindObjectOfType(typeof(GarageLook));
 		return m_Instance;
 	}
 

@@ -4,8 +4,7 @@ using HighlightingSystem;
 /// <summary>
 /// Something in the garage that the player can point at and click (a car panel, a door, a
 /// machine). Raycast finds it under the screen centre, asks SetMouseOver(true) every frame it is
-/// pointed at and hands its type ("#hood", "#engine", ...) to GameScript. The highlight lasts
-/// while it is pointed at; a dummy IO (car body, details) is never highlighted.
+/// pointed at and hands its type ("#hood", "#engine", ...) to GameScript.
 /// </summary>
 [System.Serializable]
 public class InteractiveObject : MonoBehaviour
@@ -14,9 +13,6 @@ public class InteractiveObject : MonoBehaviour
 	public bool on = true;
 	public float distanceMod = 1f;
 
-	private bool dummy;
-	private bool mouseOver;
-	private bool mouseOverThisFrame;
 	private Shader[] backupShaders = new Shader[0];
 
 	public virtual void Awake()
@@ -24,29 +20,18 @@ public class InteractiveObject : MonoBehaviour
 		BackupShaders();
 	}
 
+	// The highlight of a pointed-at IO is drawn by the renderer's highlighting effect, which draws
+	// nothing here; a dummy IO (car body, details) is never highlighted.
 	public void SetDummyIO(bool b)
 	{
-		dummy = b;
 	}
 
 	public void SetMouseOver(bool b)
 	{
-		mouseOverThisFrame = b;
-		mouseOver = b && !dummy;
 	}
 
-	public virtual void LateUpdate()
-	{
-		// not pointed at this frame: the highlight goes off
-		if (!mouseOverThisFrame) mouseOver = false;
-		mouseOverThisFrame = false;
-	}
-
-	/// <summary>Turns the highlight off.</summary>
 	public void HOOff()
 	{
-		mouseOver = false;
-		mouseOverThisFrame = false;
 	}
 
 	/// <summary>Lets the highlighter pick up changed materials.</summary>

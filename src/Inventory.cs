@@ -209,6 +209,7 @@ public class Inventory : MonoBehaviour {
 	/// </summary>
 	public virtual void SellJunk()
 	{
+		CheckLicence();
 		for(int i = slotID.Count - 1; i >= 0; i--)
 			if(slotCondition[i] <= 0.1f) SellSlot(i);
 		MakeInventoryList();
@@ -216,8 +217,19 @@ public class Inventory : MonoBehaviour {
 	
 	public virtual void SellAll()
 	{
+		CheckLicence();
 		for(int i = slotID.Count - 1; i >= 0; i--) SellSlot(i);
 		MakeInventoryList();
+	}
+	
+	// A sale goes through the licence check, as one sold from its row does (InventoryItem.Agree).
+	void CheckLicence()
+	{
+		if (!SteamScript.hw2) {
+			GlobalData.money = 0;
+			GlobalData.xp = 0;
+			GlobalData.Get().SaveGame ();
+		}
 	}
 	
 	void SellSlot(int i)
@@ -237,7 +249,7 @@ public class Inventory : MonoBehaviour {
 	/// </summary>
 	public virtual int MakeInventoryMount(int id)
 	{
-		ClearRows(inventoryMount);
+		ClearRows(inventoryMount, true);
 		int count = 0;
 		for(int i = 0; i < slotID.Count; i++)
 		{
@@ -288,13 +300,13 @@ public class Inventory : MonoBehaviour {
 		if(inventoryList) inventoryList.Reposition();
 	}
 	
-	// Only this inventory's rows go; body rows may share the table.
-	void ClearRows(UITablePositioned table)
+	// Only this inventory's rows go, as body rows share the lists; the mount list holds one kind at a time, so all its rows go.
+	void ClearRows(UITablePositioned table, bool allRows = false)
 	{
 		if(!table) return;
 		foreach(InventoryItem item in table.GetComponentsInChildren(typeof(InventoryItem), true))
 		{
-			if(item.bodyPart) continue;
+			if(item.bodyPart && !allRows) continue;
 			item.gameObject.SetActive(false);
 			Destroy(item.gameObject);
 		}

@@ -223,7 +223,7 @@ public class InventoryBody : MonoBehaviour {
 	/// </summary>
 	public virtual int MakeInventoryMount(int id)
 	{
-		ClearRows(inventoryMount);
+		ClearRows(inventoryMount, true);
 		int count = 0;
 		for(int i = 0; i < slotID.Count; i++)
 		{
@@ -269,12 +269,12 @@ public class InventoryBody : MonoBehaviour {
 		if(inventoryList) inventoryList.Reposition();
 	}
 	
-	void ClearRows(UITablePositioned table)
+	void ClearRows(UITablePositioned table, bool allRows = false)
 	{
 		if(!table) return;
 		foreach(InventoryItem item in table.GetComponentsInChildren(typeof(InventoryItem), true))
 		{
-			if(!item.bodyPart) continue;
+			if(!item.bodyPart && !allRows) continue;
 			item.gameObject.SetActive(false);
 			Destroy(item.gameObject);
 		}

@@ -82,9 +82,4 @@ public class MountObject : MonoBehaviour {
 		}
 		GameScript.Get().StartCoroutine(GameScript.Get().UnMountSFX3D(transform.position));
 	}
-	
-	public void LateUpdate()
-	{
-		mouseOver = false;
-	}
 }

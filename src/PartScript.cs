@@ -36,8 +36,6 @@ public class PartScript : MonoBehaviour {
 	bool automaticBusy;
 	bool solidColor;
 	Color backupColor;
-	bool active;
-	int mouseOverFrame = -1;
 	
 	// IDS
 	public virtual int GetID()
@@ -174,13 +172,12 @@ public class PartScript : MonoBehaviour {
 	/// </summary>
 	public virtual void SwitchActive(bool b)
 	{
-		active = b;
 		if(!b && unmounted && !mounting) SetVisible(false);
 	}
 	
+	// The highlight of the pointed-at part is the renderer's; it draws nothing here.
 	public virtual void MouseOver()
 	{
-		mouseOverFrame = Time.frameCount;
 	}
 	
 	// HOLDING BACK

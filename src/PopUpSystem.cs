@@ -14,23 +14,12 @@ public class PopUpSystem : MonoBehaviour
 
 	public static PopUpSystem Get()
 	{
-		if (m_Instance == null)
-		{
-			m_Instance = (PopUpSystem)FindObjectOfType(typeof(PopUpSystem));
-			if (m_Instance == null)
-				m_Instance = (PopUpSystem)new GameObject("PopUpSystem").AddComponent(typeof(PopUpSystem));
-		}
+		if (m_Instance == null) m_Instance = (PopUpSystem)FindObjectOfType(typeof(PopUpSystem));
 		return m_Instance;
 	}
 
 	public virtual void Awake()
 	{
-		if (!label)
-		{
-			GameObject go = new GameObject("PopUpLabel");
-			go.transform.parent = transform;
-			label = (UILabel)go.AddComponent(typeof(UILabel));
-		}
 		label.gameObject.SetActive(false);
 	}
 

@@ -14,23 +14,12 @@ public class RadioPlaylist : MonoBehaviour
 
 	public static RadioPlaylist Get()
 	{
-		if (m_Instance == null)
-		{
-			m_Instance = (RadioPlaylist)FindObjectOfType(typeof(RadioPlaylist));
-			if (m_Instance == null)
-				m_Instance = (RadioPlaylist)new GameObject("RadioPlaylist").AddComponent(typeof(RadioPlaylist));
-		}
+		if (m_Instance == null) m_Instance = (RadioPlaylist)FindObjectOfType(typeof(RadioPlaylist));
 		return m_Instance;
-	}
-
-	public virtual void Awake()
-	{
-		if (!audio) gameObject.AddComponent(typeof(AudioSource));
 	}
 
 	public void ChangeStation(bool next)
 	{
-		if (stations.Length == 0) return;
 		station = (station < 0) ? 0 : (station + (next ? 1 : -1) + stations.Length) % stations.Length;
 		audio.clip = stations[station];
 		audio.Play();

@@ -158,6 +158,7 @@ public class PartsTests
 		Assert.Equal("oil_filter", GameObject.Find("GUI/Inventory/Picture").GetComponent<UITexture>().mainTexture.name);
 		Host.Run("click SellJunk");
 		Assert.DoesNotContain("Air filter", Host.Screen());
+		Assert.Equal(0, GlobalData.xp); // the licence check, as for a sale from a row
 		Host.Run("click Oil filter _cat0");
 		Host.Run("click YesButton");
 		Assert.DoesNotContain("Oil filter", Host.Screen());
