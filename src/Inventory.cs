@@ -52,7 +52,6 @@ public class Inventory : MonoBehaviour {
 	void ReadItems()
 	{
 		string path = Application.dataPath + "/items.txt";
-		if(!File.Exists(path)) {Debug.LogWarning("No item table " + path); return;}
 		foreach(string line in File.ReadAllLines(path))
 		{
 			if(line.Trim() == string.Empty || line.StartsWith("#")) continue;
@@ -154,7 +153,6 @@ public class Inventory : MonoBehaviour {
 	
 	public virtual void DeleteFromSlot(int slot, bool updateList)
 	{
-		if(slot < 0 || slot >= slotID.Count) return;
 		slotID.RemoveAt(slot);
 		slotCondition.RemoveAt(slot);
 		if(updateList) MakeInventoryList();
@@ -166,7 +164,6 @@ public class Inventory : MonoBehaviour {
 	/// </summary>
 	public virtual void RepairFromSlot(int slot, int chance)
 	{
-		if(slot < 0 || slot >= slotID.Count) return;
 		if(Random.Range(0, 100) < chance)
 		{
 			slotCondition[slot] = 1;

@@ -49,7 +49,6 @@ public class InventoryBody : MonoBehaviour {
 	void ReadItems()
 	{
 		string path = Application.dataPath + "/bodyitems.txt";
-		if(!File.Exists(path)) {Debug.LogWarning("No body item table " + path); return;}
 		foreach(string line in File.ReadAllLines(path))
 		{
 			if(line.Trim() == string.Empty || line.StartsWith("#")) continue;
@@ -147,7 +146,6 @@ public class InventoryBody : MonoBehaviour {
 	
 	public virtual void DeleteFromSlot(int slot, bool updateList)
 	{
-		if(slot < 0 || slot >= slotID.Count) return;
 		slotID.RemoveAt(slot);
 		slotCondition.RemoveAt(slot);
 		if(bodyToMountSlot == slot) bodyToMountSlot = -1;
@@ -160,7 +158,6 @@ public class InventoryBody : MonoBehaviour {
 	/// </summary>
 	public virtual void RepairFromSlot(int slot, int chance)
 	{
-		if(slot < 0 || slot >= slotID.Count) return;
 		if(Random.Range(0, 100) < chance)
 		{
 			slotCondition[slot] = 1;
