@@ -217,7 +217,7 @@ public partial class GameScript : MonoBehaviour
 			lastMaxCam = maxCam.enabled;
 			lastMaxCamBlock = maxCam.block;
 			lastFixCam = fixCam.enabled;
-			lastCharacterControl = characterMotor && characterMotor.canControl;
+			lastCharacterControl = characterMotor.canControl;
 			lastAllowIcons = allowIcons;
 		}
 		else
@@ -319,7 +319,7 @@ public partial class GameScript : MonoBehaviour
 	
 	public virtual void PlaySFXSound(int no)
 	{
-		if (no < audioSFX.Length && (bool)audioSFX[no]) audioSFX[no].Play();
+		audioSFX[no].Play();
 	}
 	
 	/// <summary>

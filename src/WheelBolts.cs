@@ -14,7 +14,7 @@ public class WheelBolts : MonoBehaviour
 
 	public void AddBolts()
 	{
-		if (added || !boltPrefab) return;
+		if (added) return;
 		for (int i = 0; i < boltCount; i++)
 		{
 			float a = i * Mathf.PI * 2 / boltCount;
