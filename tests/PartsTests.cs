@@ -129,6 +129,32 @@ public class PartsTests
 	}
 
 	[Fact]
+	public void MountListShowsOnlyTheKindOfThePlace()
+	{
+		Garage(new int[0]);
+		InventoryBody.Get().AddToSlot(102, 0.9f, true);
+		World.Use("Car/_Model/door_front_right", "wait 1.5");
+		Host.Run("look Car/seat_standard");
+		Host.Run("mouse 0.8");
+		Host.Run("wait 1.5");
+		Host.Run("key Alpha2");
+		Host.Run("look Car/seat_standard");
+		Host.Run("mouse 0.8");
+		Assert.Contains("Sport seat _catbody", Host.Screen());
+		Host.Run("key Escape");
+		Host.Run("key Alpha1");
+		World.EngineBay();
+		World.Use("engine_i4/valve_cover", "wait 1");
+		Host.Run("mouse 1.2");
+		Host.Run("key Alpha2");
+		World.Use("engine_i4/valve_cover", "wait 1");
+		Host.Run("mouse 0.6");
+		string screen = Host.Screen();
+		Assert.Contains("InventoryMount/Scroll/List/Valve cover _cat0", screen);
+		Assert.DoesNotContain("_catbody", screen);
+	}
+
+	[Fact]
 	public void SeatIsTunedToTheSportSeat()
 	{
 		Garage(new int[0]);
