@@ -128,8 +128,8 @@ public class PartsTests
 		Assert.Equal(1008, InventoryBody.Get().GetSlotID(0));
 	}
 
-	[Fact]
-	public void MountListShowsOnlyTheKindOfThePlace()
+	/// <summary>The right seat taken off with a sport seat in the body inventory, and its place's mount list open.</summary>
+	static void SeatMountListWithASportSeat()
 	{
 		Garage(new int[0]);
 		InventoryBody.Get().AddToSlot(102, 0.9f, true);
@@ -140,6 +140,12 @@ public class PartsTests
 		Host.Run("key Alpha2");
 		Host.Run("look Car/seat_standard");
 		Host.Run("mouse 0.8");
+	}
+
+	[Fact]
+	public void MountListShowsOnlyTheKindOfThePlace()
+	{
+		SeatMountListWithASportSeat();
 		Assert.Contains("Sport seat _catbody", Host.Screen());
 		Host.Run("key Escape");
 		Host.Run("key Alpha1");
@@ -157,15 +163,7 @@ public class PartsTests
 	[Fact]
 	public void SeatIsTunedToTheSportSeat()
 	{
-		Garage(new int[0]);
-		InventoryBody.Get().AddToSlot(102, 0.9f, true);
-		World.Use("Car/_Model/door_front_right", "wait 1.5");
-		Host.Run("look Car/seat_standard");
-		Host.Run("mouse 0.8");
-		Host.Run("wait 1.5");
-		Host.Run("key Alpha2");
-		Host.Run("look Car/seat_standard");
-		Host.Run("mouse 0.8");
+		SeatMountListWithASportSeat();
 		Host.Run("click Sport seat _catbody");
 		Host.Run("wait 1.5");
 		carPart seat = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("seatRight");
