@@ -78,13 +78,18 @@ public static class Driver
 
 	static string Look(string path)
 	{
-		GameObject go = Engine.FindPath(path, false) ?? Engine.FindPath(path, true);
+		GameObject go = NguiDriver.Find(path);
 		if (go == null) return "refused: no object '" + path + "'";
 		if (!go.activeInHierarchy) return "refused: inactive '" + path + "'";
 		Camera cam = Camera.main;
 		if (cam == null) return "refused: no main camera";
-		cam.transform.LookAt(go.transform.position);
-		Input.SetMousePosition(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f));
+		// A free cursor (not locked to the centre) is moved onto the object; a locked one turns the camera.
+		if (!UnityEngine.Screen.lockCursor) Input.SetMousePosition(cam.WorldToScreenPoint(go.transform.position));
+		else
+		{
+			cam.transform.LookAt(go.transform.position);
+			Input.SetMousePosition(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f));
+		}
 		Frames(1);
 		return "look " + path;
 	}
@@ -95,7 +100,7 @@ public static class Driver
 		var sb = new StringBuilder();
 		if (path.Length > 0)
 		{
-			GameObject go = Engine.FindPath(path, false) ?? Engine.FindPath(path, true);
+			GameObject go = NguiDriver.Find(path);
 			if (go == null) return "refused: no object '" + path + "'";
 			Write(sb, go, 0);
 		}

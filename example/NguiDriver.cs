@@ -32,10 +32,13 @@ public static class NguiDriver
 	}
 
 	// An object by name or path ('/'-joined names, each the parent of the next), the first active
-	// one, else the first inactive one (so that it can be refused).
-	static GameObject Find(string path)
+	// one, else the first inactive one (so that it can be refused); PATH#N: the N-th such object.
+	public static GameObject Find(string path)
 	{
-		return Engine.FindPath(path, false) ?? Engine.FindPath(path, true);
+		Match m = Regex.Match(path, @"^(.+)#(\d+)$");
+		int nth = m.Success ? int.Parse(m.Groups[2].Value) : 1;
+		if (m.Success) path = m.Groups[1].Value;
+		return Engine.FindPath(path, false, nth) ?? Engine.FindPath(path, true, nth);
 	}
 
 	// PATH then more words: the longest leading words that name an object holding T; the rest is
@@ -61,7 +64,8 @@ public static class NguiDriver
 	{
 		if (!go.activeInHierarchy) return "refused: " + path + " is inactive";
 		Collider c = go.collider;
-		if (c != null && !c.enabled) return "refused: " + path + " has its collider off";
+		if (c == null) return "refused: " + path + " has no collider";
+		if (!c.enabled) return "refused: " + path + " has its collider off";
 		UIButton b = go.GetComponent<UIButton>();
 		if (b != null && !b.isEnabled) return "refused: " + path + " is a disabled button";
 		return null;

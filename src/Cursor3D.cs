@@ -24,6 +24,11 @@ public class Cursor3D : MonoBehaviour
 		return m_Instance;
 	}
 
+	public virtual void Start()
+	{
+		SwitchMouseMode(mode);
+	}
+
 	public void SwitchMouseMode(mouseMode newMode)
 	{
 		mode = newMode;

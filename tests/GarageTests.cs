@@ -184,6 +184,7 @@ public class GarageTests
 		Host.Run("click GUI/MoveCar/Lifter2");
 		Host.Run("key Escape");
 		Assert.Contains("GUI/Pause/Save: Save", Host.Screen());
+		Assert.Equal("refused: GUI/Pause/Bolts has no collider", Host.Run("click GUI/Pause/Bolts"));
 		Host.Run("click GUI/Pause/QuitToMenu");
 		Host.Run("wait 3");
 		Assert.NotNull(GameObject.Find("Menu"));

@@ -53,15 +53,20 @@ public class PartsTests
 	{
 		Garage(new int[0]);
 		World.EngineBay();
-		// the spark plug is held back by the valve cover
+		// seen from above, the valve cover lies over the spark plug
+		Host.Run("axis Vertical 1 1");
 		Host.Run("look engine_i4/spark_plug");
-		Host.Run("mouse 1");
-		Assert.False(Part("engine_i4/spark_plug").IsUnmounted());
+		Assert.Contains("GUI/Hint/Name: Valve cover", Host.Screen());
 		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("mouse 0.6");
 		Assert.Contains("GUI/Hint/Action1: Hold: turn the bolt out", Host.Screen());
 		Host.Run("mouse 0.6");
 		Assert.True(Part("engine_i4/valve_cover").IsUnmounted());
+		World.Use("engine_i4/spark_plug", "wait 1");
+		Host.Run("look engine_i4/spark_plug");
+		Host.Run("mouse 0.6");
+		Assert.True(Part("engine_i4/spark_plug").IsUnmounted());
+		Assert.False(Part("engine_i4/cylinder_head").IsUnmounted());
 		Host.Run("key I");
 		Assert.Contains("GUI/Inventory/Scroll/List/Valve cover _cat0/PartName: Valve cover", Host.Screen());
 	}
@@ -72,6 +77,7 @@ public class PartsTests
 		Garage(new int[0]);
 		World.EngineBay();
 		World.Use("engine_i4/valve_cover", "wait 1");
+		Host.Run("look engine_i4/valve_cover");
 		Host.Run("mouse 1.2");
 		Assert.True(Part("engine_i4/valve_cover").IsUnmounted());
 		Host.Run("key Alpha2");
@@ -151,6 +157,7 @@ public class PartsTests
 		Host.Run("key Alpha1");
 		World.EngineBay();
 		World.Use("engine_i4/valve_cover", "wait 1");
+		Host.Run("look engine_i4/valve_cover");
 		Host.Run("mouse 1.2");
 		Host.Run("key Alpha2");
 		World.Use("engine_i4/valve_cover", "wait 1");

@@ -14,13 +14,13 @@ public class ShowroomTests
 		string list = Host.Screen();
 		Assert.Contains("ShowroomButton(Clone)/Label: Rino Piccolo", list);
 		Assert.Contains("ShowroomButton(Clone)/Label: Royale GTR", list);
-		Host.Run("click UI/Showroom/Grid/ShowroomButton(Clone)");
+		Host.Run("click UI/Showroom/Grid/ShowroomButton(Clone)#3");
 		Host.Run("wait 4");
 		Assert.Equal("ShowRoom", Application.loadedLevelName);
-		Assert.Contains("GUI/CarName: Rino Piccolo", Host.Screen());
+		Assert.Contains("GUI/CarName: Katagiri Katsumoto", Host.Screen());
 		CarLoader car = ((ShowroomScript)Object.FindObjectOfType(typeof(ShowroomScript))).carLoader;
 		Assert.True(car.IsCarLoaded());
-		Assert.Equal("car_RinoPiccolo", car.carToLoad);
+		Assert.Equal("car_KatagiriKatsumoto", car.carToLoad);
 		Host.Run("click GUI/Quit");
 		Host.Run("wait 4");
 		Assert.Equal("menu", Application.loadedLevelName);

@@ -47,6 +47,15 @@ namespace UnityEngine
             return new Ray(transform.position + r * (local * nearClipPlane), r * local);
         }
 
+        // The pixel a world point projects to (the inverse of ScreenPointToRay); z is its depth.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            float w = Screen.width, h = Screen.height;
+            float tanHalf = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            return new Vector3((local.x / local.z / (tanHalf * (w / h)) + 1f) * w * 0.5f, (local.y / local.z / tanHalf + 1f) * h * 0.5f, local.z);
+        }
+
         public bool RenderToCubemap(RenderTexture rt, int faceMask) { return true; }
     }
 }

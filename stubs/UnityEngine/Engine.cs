@@ -48,14 +48,14 @@ namespace UnityEngine
 		/// <summary>Live root objects, in creation order (inactive ones too).</summary>
 		public static GameObject[] Roots() { return objects.FindAll(g => ReferenceEquals(g.m_transform.m_parent, null)).ToArray(); }
 
-		/// <summary>Object by name or path (GameObject.Find semantics), optionally also inactive ones.</summary>
-		public static GameObject FindPath(string path, bool includeInactive)
+		/// <summary>Object by name or path (GameObject.Find semantics), optionally also inactive ones; the nth such object.</summary>
+		public static GameObject FindPath(string path, bool includeInactive, int nth = 1)
 		{
 			bool rooted = path.StartsWith("/");
 			string[] parts = path.Trim('/').Split('/');
 			string last = parts[parts.Length - 1];
 			foreach (GameObject g in objects)
-				if (g.m_name == last && (includeInactive || g.activeInHierarchy) && MatchUp(g.m_transform.m_parent, parts, parts.Length - 2, rooted))
+				if (g.m_name == last && (includeInactive || g.activeInHierarchy) && MatchUp(g.m_transform.m_parent, parts, parts.Length - 2, rooted) && --nth == 0)
 					return g;
 			return null;
 		}
