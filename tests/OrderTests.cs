@@ -147,6 +147,13 @@ public class OrderTests
 		Assert.Equal(1, GlobalData.Stats_JobsCompletted);
 		Assert.Null(Customer());
 		Assert.False(CarLoaderPlaces.Get().GetOccupied(2));
+
+		// the car handed back leaves the arrival place free for the next order's car
+		Host.Run("wait 30");
+		Phone();
+		Host.Run("click OrderItem0/YesButton");
+		Host.Run("wait 5");
+		Assert.Equal(2, Customer().GetPlaceNo());
 	}
 
 	[Fact]
