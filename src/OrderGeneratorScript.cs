@@ -788,14 +788,12 @@ public class OrderGeneratorScript : MonoBehaviour
         
         foreach(var lelek in carParts){
             my_partscript = lelek as PartScript;            
-            i = my_partscript.GetID();
+            i = System.Array.IndexOf(carParts, lelek);
             
             found = false;  
             
             foreach(var jb in job.jobParts)
                 foreach(var zParts in jb.partList){
-                    // Ids are compared with partList entries, which hold child indices, not item
-                    // ids.
                     if (zParts == i) found = true;
                 }
                 

@@ -175,7 +175,9 @@ public class OrderTests
 	public void CarIsRefusedWhenNotAssembledWithoutBodyOrInWorseShape()
 	{
 		CarLoader car = Accepted();
-		foreach (PartScript p in car.GetRoot().GetComponentsInChildren(typeof(PartScript))) p.SetCondition(0.05f);
+		// the task's parts renewed do not make up for another part (a brake disc at 42 %) ruined
+		foreach (PartScript p in OrderParts(car)) p.SetCondition(1f);
+		((PartScript)car.GetRoot().GetComponentsInChildren(typeof(PartScript))[0]).SetCondition(0f);
 		OrderInfo();
 		Host.Run("click GUI/OrderInfo/OrderItem/YesButton");
 		Assert.Contains("The car is in worse shape than it came in.", Host.Screen());
