@@ -319,6 +319,7 @@ public partial class GameScript : MonoBehaviour
 	
 	public virtual void PlaySFXSound(int no)
 	{
+		audioSFX[no].volume = GameSettings.audioSfx;
 		audioSFX[no].Play();
 	}
 	

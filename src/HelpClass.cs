@@ -26,13 +26,13 @@ public class HelpClass
 		return new Vector3(Mathf.Sin(t * 1.3f), Mathf.Sin(t * 1.7f + 1f), Mathf.Sin(t * 2.3f + 2f)) * amount;
 	}
 
-	/// <summary>Plays a clip without position (not 3D), from a temporary object.</summary>
+	/// <summary>Plays a clip without position (not 3D), from a temporary object, at the sound effects volume.</summary>
 	public static void PlayAudioClip2D(AudioClip clip, float volume, float pitch)
 	{
 		GameObject go = new GameObject("AudioClip2D");
 		AudioSource source = (AudioSource)go.AddComponent(typeof(AudioSource));
 		source.clip = clip;
-		source.volume = volume;
+		source.volume = volume * GameSettings.audioSfx;
 		source.pitch = pitch;
 		source.Play();
 		Object.Destroy(go, clip.length);

@@ -4,7 +4,7 @@ using UnityEngine;
 /// First-person look (GameScript.mouseLook): while readInput, the mouse axes turn this transform
 /// (yaw and pitch, pitch limited). The turn is added to the current rotation, so a rotation set
 /// from outside is kept. In photo mode the Q and E keys roll the view. Zoom narrows the main
-/// camera's field of view.
+/// camera's field of view. The head bob (CameraHeadbob) runs only while this look does, on foot.
 /// </summary>
 [System.Serializable]
 public class MouseLook : MonoBehaviour
@@ -19,10 +19,13 @@ public class MouseLook : MonoBehaviour
 	private float targetFOV = 60f;
 	private bool zooming;
 	private Vector3 head; // the camera's place on the player; a fixed view or the orbit camera leaves it elsewhere
+	private CameraHeadbob headBob;
 
-	public virtual void Awake() { head = transform.localPosition; }
+	public virtual void Awake() { head = transform.localPosition; headBob = (CameraHeadbob)GetComponent(typeof(CameraHeadbob)); }
 
-	public virtual void OnEnable() { transform.localPosition = head; }
+	public virtual void OnEnable() { transform.localPosition = head; headBob.enabled = true; }
+
+	public virtual void OnDisable() { headBob.enabled = false; }
 
 	public virtual void Start()
 	{

@@ -200,6 +200,64 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void DefaultSettingsInTheGarageBobTheHeadAndCastShadows()
+	{
+		ToMenu();
+		Host.Run("type Input Tom");
+		Host.Run("click UI/Main/NewGame");
+		Host.Run("wait 3");
+		Host.Run("click GUI/Tutorial/Skip");
+		Host.Run("axis Horizontal 1 0.1");
+		Assert.NotEqual(1.7f, Camera.main.transform.localPosition.y, 2);
+		// preset High (2)
+		Assert.Equal(66f, QualitySettings.shadowDistance);
+		Assert.NotNull(GameObject.Find("Details"));
+	}
+
+	[Fact]
+	public void SettingsChangedInTheMenuReachTheGarage()
+	{
+		World.Fresh();
+		Saves.NamedProfile();
+		Saves.Car("#CarSetup1", "car_RinoPiccolo", 2);
+		ES2.Save(1f, "profile0/#CarSetup1?tag=carOilLevel");
+		Host.Start();
+		World.SkipIntro();
+		Host.Run("click UI/Main/Video");
+		Host.Run("choose Quality Low");
+		Host.Run("choose SSAO Off");
+		Host.Run("choose DOF On");
+		Host.Run("choose Mirror Off");
+		Host.Run("click UI/Video/Save");
+		Host.Run("click UI/Main/Audio");
+		Host.Run("slide UI/Audio/Sfx 0.3");
+		Host.Run("choose Ambient Off");
+		Host.Run("click UI/Audio/Save");
+		Host.Run("click UI/Main/Other");
+		Host.Run("choose HeadBob Off");
+		Host.Run("click UI/Other/Save");
+		Host.Run("click UI/Main/Continue");
+		Host.Run("wait 3");
+		Camera cam = Camera.main;
+		Assert.False(cam.GetComponent<SSAOPro>().enabled);
+		Assert.True(cam.GetComponent<DepthOfField34>().enabled);
+		Assert.False(GameObject.Find("Mirror").GetComponent<MirrorReflection>().enabled);
+		Assert.Equal(0f, QualitySettings.shadowDistance);
+		Assert.Null(GameObject.Find("Details"));
+		Assert.Null(GameObject.Find("Audio/Ambient").audio);
+		Host.Run("axis Horizontal 1 0.1");
+		Assert.Equal(1.7f, cam.transform.localPosition.y);
+		World.Use("Car/_Model/hood");
+		Assert.Equal(0.3f, GameObject.Find("Audio/HoodOpen").audio.volume, 2);
+		// the test drive's gate sound
+		World.Use("Wall/TestDrive");
+		Host.Run("click CarButton0");
+		Host.Run("wait 4");
+		Host.Run("axis Vertical 1 5");
+		Assert.Equal(0.3f, GameObject.Find("AudioClip2D").audio.volume, 2);
+	}
+
+	[Fact]
 	public void KeyRebindingIsKeptAndDefaultsRestore()
 	{
 		ToMenu();
