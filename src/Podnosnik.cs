@@ -4,7 +4,8 @@ using UnityEngine;
 /// The car lifter, on the transform of a garage place (places 0 and 1). Position 0 is down, 1 is
 /// up. Up() and Down() send it there over time; the lifter (this transform, with its model) moves
 /// by riseHeight, and the car connected by CarLoader.PlaceAtPosition rides with it. A car can only
-/// be put on it when it is all the way down.
+/// be put on it when it is all the way down. It refuses to go down while the oil bin is under a
+/// lifter (DetectObjectUnderLifter).
 /// </summary>
 [System.Serializable]
 public class Podnosnik : MonoBehaviour
@@ -64,7 +65,7 @@ public class Podnosnik : MonoBehaviour
 
 	public void Down()
 	{
-		pos = 0;
+		if (!DetectObjectUnderLifter.isInside) pos = 0;
 	}
 
 	public virtual void Update()

@@ -148,6 +148,27 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void LifterDoesNotGoDownOntoTheOilBin()
+	{
+		Continue(new int[0]);
+		World.Use("Wall/LifterControl1", "wait 3.5");
+		// the bin carried under the lifter and put down there
+		World.Use("OlejPojemnik/utylizacja_oleju", "wait 1.2");
+		Host.Run("look Places/Lifter1");
+		Host.Run("axis Vertical 1 1.5");
+		Host.Run("mouse 0");
+		World.Use("Wall/LifterControl1", "wait 3.5");
+		Assert.True(Lifter(0).isUp());
+		// taken away, the lifter goes down
+		World.Use("OlejPojemnik/utylizacja_oleju", "wait 1.2");
+		Host.Run("look Places/Lifter2");
+		Host.Run("axis Vertical 1 1.5");
+		Host.Run("mouse 0");
+		World.Use("Wall/LifterControl1", "wait 3.5");
+		Assert.True(Lifter(0).CanAcceptCar());
+	}
+
+	[Fact]
 	public void BodyHidesAndShowsWithH()
 	{
 		Continue(new int[0], ("#CarSetup1", 2, false));
