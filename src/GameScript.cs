@@ -75,6 +75,7 @@ public partial class GameScript : UnityEngine.MonoBehaviour
         else
         {
             photoMode = false; audioCameraTurnOn.Play(); ScreenFader.Get().FadeToScreen(1f); ((UnityEngine.Behaviour)((DepthOfField34)((UnityEngine.Component)UnityEngine.Camera.main).GetComponent(typeof(DepthOfField34)))).enabled = wasDof; Cursor3D.Get().ShowCursor(); canTakePhoto = false; mouseLook.SetPhotoMode(false); mode = gameMode.Garage; raycast.autoFocus = true; NGUITools.SetActive(gui_photoModeOverlay, false); NGUITools.SetActive(gui_statsPanel, true);
+            UpdateGUIControlsInfo();
         }
     }
     /// <summary>

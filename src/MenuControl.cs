@@ -373,6 +373,7 @@ public class MenuControl : MonoBehaviour
 		
 		NameProfiles ();
 		CheckButtons();
+		GlobalData.Get().LoadGlobals();
 
 
 	}
@@ -400,6 +401,7 @@ public class MenuControl : MonoBehaviour
 	ES2.Save (GameSettings.selectedProfile, "selectedProfile");
 
 	CheckButtons ();
+	GlobalData.Get().LoadGlobals();
 
 	}
 

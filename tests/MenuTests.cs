@@ -67,21 +67,26 @@ public class MenuTests
 	{
 		ToMenu();
 		Host.Run("type Input Tom");
+		GlobalData.Get().SaveGame();
 		Host.Run("click UI/Main/Profiles");
 		Host.Run("click UI/Profiles/New");
 		Host.Run("type Input Ann");
+		// the new profile's own save date: none
+		Assert.DoesNotContain("UI/Info/SaveDate", Host.Screen());
 		Host.Run("click UI/Profiles/Profile0");
 		Assert.Contains("UI/Info/Profile: Tom", Host.Screen());
+		Assert.Contains("UI/Info/SaveDate: " + ES2.Load<string>("profile0/global?tag=date"), Host.Screen());
 		Assert.Equal(0, ES2.Load<int>("selectedProfile"));
 
-		Host.Run("click UI/Profiles/Delete1");
+		Host.Run("click UI/Profiles/Delete0");
 		Assert.Contains("question: Delete this profile?", Host.Screen());
 		Host.Run("click NoButton");
-		Assert.Contains("UI/Profiles/Profile1/Label: Ann", Host.Screen());
-		Host.Run("click UI/Profiles/Delete1");
+		Assert.Contains("UI/Profiles/Profile0/Label: Tom", Host.Screen());
+		Host.Run("click UI/Profiles/Delete0");
 		Host.Run("click YesButton");
-		Assert.Contains("UI/Profiles/Profile1/Label: Empty", Host.Screen());
-		Assert.False(ES2.Exists("profile1/name"));
+		Assert.Contains("UI/Profiles/Profile0/Label: Empty", Host.Screen());
+		Assert.DoesNotContain("UI/Info/SaveDate", Host.Screen());
+		Assert.False(ES2.Exists("profile0/name"));
 	}
 
 	[Fact]

@@ -22,7 +22,12 @@ public class PaintShopTests
 	[Fact]
 	public void PaintACarPayAndLeave()
 	{
-		Saves.Garage(5000, 1200, 3, 0);
+		World.Fresh();
+		Saves.Profile(5000, 1200, 0);
+		Saves.Car("#CarSetup1", "car_RinoPiccolo", 3);
+		// a colour that the sliders give back only nearly
+		ES2.Save(new Color(0.4f, 0.6f, 0.9f, 1f), "profile0/#CarSetup1?tag=color");
+		Saves.Enter("garaz");
 		string shop = Use("Wall/PaintDoor", "wait 2.5");
 		Assert.Contains("GUI/PaintShop/Cost: 500 $", shop);
 		Host.Run("slide GUI/PaintShop/Hue 0.5");

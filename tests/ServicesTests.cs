@@ -193,6 +193,7 @@ public class ServicesTests
 		screen = Host.Screen();
 		Assert.DoesNotContain("GUI/PhotoMode", screen);
 		Assert.Contains("GUI/Stats/Money", screen);
+		Assert.Contains("GUI/GaragePanel/Keys", screen);
 		Assert.Equal(gameMode.Garage, GameScript.Get().mode);
 	}
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 		}
 
 		public static Color operator *(Color x, float f) { return new Color(x.r * f, x.g * f, x.b * f, x.a * f); }
-		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
+		public static bool operator ==(Color x, Color y) { float r = x.r - y.r, g = x.g - y.g, b = x.b - y.b, a = x.a - y.a; return r * r + g * g + b * b + a * a < 9.99999944E-11f; }
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
 
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
