@@ -140,7 +140,6 @@ public partial class GameScript : MonoBehaviour
 	bool airrachet_internal_end;
 	float airrachet_timer;
 	float oilRefill_stan;
-	float savedZoom;
 	int lastUpgradeRequest = -1;
 	int lastUpgradePrice;
 	int selectedPartToMount = -1;
@@ -190,7 +189,7 @@ public partial class GameScript : MonoBehaviour
 	{
 		while (!GlobalData.Get().isLoaded()) yield return null;
 		LoadGarageData();
-		for (int i = 0; i < 10; i++) if (garageUnLocks[i]) GarageLook.Get().ApplyGarageLook(i);
+		for (int i = 0; i < 9; i++) if (garageUnLocks[i]) GarageLook.Get().ApplyGarageLook(i);
 		for (int i = 0; i < garageCustomMaterials.Length; i++) GarageLook.Get().ApplyGarageMaterial(i);
 		while (!garageLoaded) yield return null;
 		if (GlobalData.completed_TestDrive)
@@ -255,7 +254,6 @@ public partial class GameScript : MonoBehaviour
 	
 	public virtual void SaveZoom()
 	{
-		savedZoom = maxCam.GetDistance();
 	}
 	
 	public virtual CarLoader GetSceneLoader(int i)
@@ -491,15 +489,6 @@ public partial class GameScript : MonoBehaviour
 				break;
 			case "#radio":
 				ChangeMusic();
-				break;
-			case "#oildrain":
-				StartCoroutine(OilDrain(IOMouseOverGO));
-				break;
-			case "#oilrefill":
-				OilRefill(IOMouseOverGO);
-				break;
-			case "#oilinspect":
-				SwitchOilInspect(IOMouseOverGO);
 				break;
 			case "#oilbin":
 				StartCoroutine(TakeOilBin());

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The look of the garage: an upgrade bought (garage unlock no &lt; 10) shows its object, and each
+/// The look of the garage: an upgrade bought (garage unlock 0-8) shows its object, and each
 /// custom material slot colours its renderer with the option chosen in the customize menu.
 /// </summary>
 [System.Serializable]
@@ -24,13 +24,11 @@ public class GarageLook : MonoBehaviour
 
 	public void ApplyGarageLook(int no)
 	{
-		if (no < unlockObjects.Length && unlockObjects[no])
-			unlockObjects[no].SetActive(GameScript.Get().GetGarageUnLocks(no));
+		unlockObjects[no].SetActive(GameScript.Get().GetGarageUnLocks(no));
 	}
 
 	public void ApplyGarageMaterial(int no)
 	{
-		if (no >= materialTargets.Length || !materialTargets[no] || materialOptions.Length == 0) return;
 		int option = GameScript.Get().GetGarageCustomMaterials(no) % materialOptions.Length;
 		materialTargets[no].material.color = materialOptions[option];
 	}

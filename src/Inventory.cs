@@ -62,13 +62,12 @@ public class Inventory : MonoBehaviour {
 			itemPartGroup[id] = int.Parse(f[3]);
 			itemExamineGroup[id] = int.Parse(f[4]);
 			itemSpecialGroup[id] = int.Parse(f[5]);
-			itemPicture[id] = f.Length > 6 ? f[6] : string.Empty;
+			itemPicture[id] = f[6];
 			List<int> list = new List<int>();
-			if(f.Length > 7)
-				foreach(string fault in f[7].Split(new char[]{' ', ','}, System.StringSplitOptions.RemoveEmptyEntries))
-					list.Add((int)System.Enum.Parse(typeof(faults), fault));
+			foreach(string fault in f[7].Split(new char[]{' ', ','}, System.StringSplitOptions.RemoveEmptyEntries))
+				list.Add((int)System.Enum.Parse(typeof(faults), fault));
 			itemFaults[id] = list;
-			if(f.Length > 8 && f[8].Trim() != string.Empty) itemTunedFrom[id] = int.Parse(f[8]);
+			if(f[8] != string.Empty) itemTunedFrom[id] = int.Parse(f[8]);
 		}
 	}
 	
@@ -333,26 +332,17 @@ public class Inventory : MonoBehaviour {
 	
 	/// <summary>
 	/// Writes a row's children: PartName, kondycjatext, price (labels), Progress Bar (slider with
-	/// a Foreground sprite) and Tex (texture). A child the prefab lacks is skipped.
+	/// a Foreground sprite) and Tex (texture).
 	/// </summary>
 	public virtual void FillRow(GameObject row, string text, float condition, int price, Texture tex)
 	{
-		Transform t = row.transform.FindChild("PartName");
-		if(t) ((UILabel)t.GetComponent(typeof(UILabel))).text = text;
-		t = row.transform.FindChild("kondycjatext");
-		if(t) ((UILabel)t.GetComponent(typeof(UILabel))).text = ConvertConditionToText(condition);
-		t = row.transform.FindChild("price");
-		if(t) ((UILabel)t.GetComponent(typeof(UILabel))).text = price + " " + Localization.instance.Get("GUI_Waluta");
-		t = row.transform.FindChild("Progress Bar");
-		if(t)
-		{
-			UISlider slider = (UISlider)t.GetComponent(typeof(UISlider));
-			slider.sliderValue = condition;
-			Transform fg = t.Find("Foreground");
-			if(fg) ((UISprite)fg.GetComponent(typeof(UISprite))).color = GetPartColor(condition);
-		}
-		t = row.transform.FindChild("Tex");
-		if(t) ((UITexture)t.GetComponent(typeof(UITexture))).mainTexture = tex;
+		Transform t = row.transform;
+		((UILabel)t.FindChild("PartName").GetComponent(typeof(UILabel))).text = text;
+		((UILabel)t.FindChild("kondycjatext").GetComponent(typeof(UILabel))).text = ConvertConditionToText(condition);
+		((UILabel)t.FindChild("price").GetComponent(typeof(UILabel))).text = price + " " + Localization.instance.Get("GUI_Waluta");
+		((UISlider)t.FindChild("Progress Bar").GetComponent(typeof(UISlider))).sliderValue = condition;
+		((UISprite)t.FindChild("Progress Bar/Foreground").GetComponent(typeof(UISprite))).color = GetPartColor(condition);
+		((UITexture)t.FindChild("Tex").GetComponent(typeof(UITexture))).mainTexture = tex;
 	}
 	
 	// HOVER

@@ -60,8 +60,8 @@ public class InventoryBody : MonoBehaviour {
 			itemPrice[id] = int.Parse(f[3]);
 			itemShopGroup[id] = int.Parse(f[4]);
 			itemPanel[id] = f[5];
-			itemPrefab[id] = f.Length > 6 ? f[6] : string.Empty;
-			itemPicture[id] = f.Length > 7 ? f[7] : string.Empty;
+			itemPrefab[id] = f[6];
+			itemPicture[id] = f[7];
 		}
 	}
 	

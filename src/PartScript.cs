@@ -115,7 +115,6 @@ public class PartScript : MonoBehaviour {
 	/// </summary>
 	public virtual void SwitchSolidColor(bool b)
 	{
-		if(!renderer) return;
 		if(b)
 		{
 			if(!solidColor) backupColor = renderer.material.color;
@@ -131,20 +130,17 @@ public class PartScript : MonoBehaviour {
 	
 	void UpdateSolidColor()
 	{
-		if(!solidColor || !renderer) return;
+		if(!solidColor) return;
 		renderer.material.color = examined ? Inventory.Get().GetPartColor(condition) : Color.gray;
 	}
 	
 	// SHOW AND HIDE
 	void SetVisible(bool b)
 	{
-		if(renderer) renderer.enabled = b;
-		if(collider) collider.enabled = b;
+		renderer.enabled = b;
+		collider.enabled = b;
 		foreach(MountObject bolt in GetBolts())
-		{
-			if(bolt.renderer) bolt.renderer.enabled = b;
-			if(!b && bolt.collider) bolt.collider.enabled = false;
-		}
+			if(!b) bolt.collider.enabled = false;
 	}
 	
 	/// <summary>

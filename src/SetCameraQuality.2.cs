@@ -3,9 +3,9 @@ using UnityEngine;
 public partial class SetCameraQuality
 {
 	/// <summary>
-	/// Turns the camera's effects on or off from the settings: SSAO (GameSettings.ssao), depth of
-	/// field (GameSettings.dof) and motion blur (GameSettings.motion). An effect the camera lacks is
-	/// skipped. Also sent by GameSettings.SetSettingsGFX after the video settings change.
+	/// Turns the camera's effects on or off from the settings: SSAO (GameSettings.ssao) and depth of
+	/// field (GameSettings.dof). An effect the camera lacks is skipped. Also sent by
+	/// GameSettings.SetSettingsGFX after the video settings change.
 	/// </summary>
 	public virtual void ApplyCameraQuality()
 	{
@@ -15,7 +15,5 @@ public partial class SetCameraQuality
 		if (dof) dof.enabled = GameSettings.dof;
 		DepthOfFieldScatter dofScatter = (DepthOfFieldScatter)GetComponent(typeof(DepthOfFieldScatter));
 		if (dofScatter) dofScatter.enabled = GameSettings.dof;
-		Behaviour motionBlur = (Behaviour)GetComponent("MotionBlur");
-		if (motionBlur) motionBlur.enabled = GameSettings.motion;
 	}
 }

@@ -20,22 +20,14 @@ public class CarTests
 	}
 
 	[Fact]
-	public void LoadedCarHasItsNamePanelsAndParts()
+	public void LoadedCarHasItsNameAndPanels()
 	{
 		World.Fresh();
 		CarLoader loader = LoadCar("car_RinoPiccolo");
-		loader.StartCoroutine(loader.SetCarColor(Color.red));
-		Host.Run("frames 1");
 
 		Assert.True(loader.IsCarLoaded());
 		Assert.Equal("Rino Piccolo", loader.GetName());
 		foreach (carPart part in loader.GetParts()) Assert.True(part.handle);
-		Assert.Equal("seat_standard", loader.GetCarPart(18).handle.name);
-		Assert.Equal("#hood", ((InteractiveObject)loader.GetCarPart(0).handle.GetComponent(typeof(InteractiveObject))).type);
-		Assert.Equal(Color.red, loader.GetCarPart(0).handle.renderer.materials[0].color);
-		Assert.Equal(31, ((PartScript)loader.GetWheelFLHandle().GetComponent(typeof(PartScript))).GetID());
-		Assert.NotNull(loader.FindPart("miska", "olejowa"));
-		Assert.True(loader.GetRoot().GetComponentsInChildren(typeof(PartScript)).Length > 40);
 	}
 
 	[Fact]

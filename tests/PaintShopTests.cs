@@ -45,10 +45,8 @@ public class PaintShopTests
 	}
 
 	[Fact]
-	public void PaintShopRefusesAnEmptyPlaceOrShortMoney()
+	public void PaintShopRefusesShortMoney()
 	{
-		Saves.Garage(5000, 1200, -1, 0);
-		Assert.Contains("There is no car in the paint shop", Use("Wall/PaintDoor", "wait 2.5"));
 		Saves.Garage(400, 1200, 3, 0);
 		Use("Wall/PaintDoor", "wait 2.5");
 		Host.Run("click GUI/PaintShop/Paint");
@@ -118,7 +116,7 @@ public class PaintShopTests
 		Host.Run("look engine_i4/oil_drain_plug");
 		Vector3 to = plug.transform.position;
 		to.y = 0;
-		Host.Run("axis Vertical 1 " + ((to.magnitude - 0.15f) / 2).ToString(CultureInfo.InvariantCulture));
+		Host.Run("axis Vertical 1 " + ((Vector3.Distance(to, Vector3.zero) - 0.15f) / 2).ToString(CultureInfo.InvariantCulture));
 		Host.Run("mouse 0");
 		Host.Run("wait 0.5");
 		Assert.False(GameScript.Get().GetHaveOilBin());

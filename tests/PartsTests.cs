@@ -113,32 +113,26 @@ public class PartsTests
 	public void BodyPanelComesOffAndGoesBackOnAsAnotherVariant()
 	{
 		Garage(new int[0]);
-		InventoryBody.Get().AddToSlot(1051, 0.8f, true);
-		// walk to the front of the car
-		Host.Run("look Places/Lifter2");
-		Host.Run("axis Vertical 1 2.25");
-		Host.Run("axis Horizontal -1 1.65");
-		Host.Run("look Car/_Model/bumper_front");
-		Host.Run("mouse 0.8");
+		InventoryBody.Get().AddToSlot(1050, 0.8f, true);
+		CarLoaderPlaces.Get().carLoaders[0].TakeOffCarPart("hood"); // what a hold on the hood calls (the hold's click opens it, and a panel opening is not taken off)
 		Host.Run("wait 1.5");
+		Host.Run("look Car/_Model/hood");
 		Host.Run("key Alpha2");
-		Host.Run("look Car/_Model/bumper_front");
 		Host.Run("mouse 0.8");
-		Assert.Contains("InventoryMount/Scroll/List/Rino Piccolo Front bumper _catbody", Host.Screen());
-		Host.Run("click Rino Piccolo Sport front bumper _catbody");
+		Assert.Contains("InventoryMount/Scroll/List/Rino Piccolo Hood _catbody", Host.Screen());
+		Host.Run("click Rino Piccolo Sport hood _catbody");
 		Host.Run("wait 1.5");
-		carPart bumper = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("bumper_front");
-		Assert.False(bumper.unmounted);
-		Assert.Equal(1051, bumper.tunedID);
-		Assert.Equal("bumper_front_sport", bumper.handle.name);
-		Assert.Equal(1008, InventoryBody.Get().GetSlotID(0));
+		carPart hood = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("hood");
+		Assert.False(hood.unmounted);
+		Assert.Equal(1050, hood.tunedID);
+		Assert.Equal("hood_sport", hood.handle.name);
+		Assert.Equal(1000, InventoryBody.Get().GetSlotID(0));
 	}
 
-	/// <summary>The right seat taken off with a sport seat in the body inventory, and its place's mount list open.</summary>
-	static void SeatMountListWithASportSeat()
+	/// <summary>The right seat taken off into the body inventory, and its place's mount list open.</summary>
+	static void SeatMountList()
 	{
 		Garage(new int[0]);
-		InventoryBody.Get().AddToSlot(102, 0.9f, true);
 		World.Use("Car/_Model/door_front_right", "wait 1.5");
 		Host.Run("look Car/seat_standard");
 		Host.Run("mouse 0.8");
@@ -151,8 +145,8 @@ public class PartsTests
 	[Fact]
 	public void MountListShowsOnlyTheKindOfThePlace()
 	{
-		SeatMountListWithASportSeat();
-		Assert.Contains("Sport seat _catbody", Host.Screen());
+		SeatMountList();
+		Assert.Contains("InventoryMount/Scroll/List/Seat _catbody", Host.Screen());
 		Host.Run("key Escape");
 		Host.Run("key Alpha1");
 		World.EngineBay();
@@ -168,15 +162,15 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void SeatIsTunedToTheSportSeat()
+	public void SeatGoesBackOn()
 	{
-		SeatMountListWithASportSeat();
-		Host.Run("click Sport seat _catbody");
+		SeatMountList();
+		Host.Run("click Seat _catbody");
 		Host.Run("wait 1.5");
 		carPart seat = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("seatRight");
-		Assert.Equal("seat_sport", seat.handle.name);
+		Assert.Equal("seat_standard", seat.handle.name);
 		Assert.False(seat.unmounted);
-		Assert.Equal(101, InventoryBody.Get().GetSlotID(0));
+		Assert.Equal(0, InventoryBody.Get().ItemsInSlotsCount());
 	}
 
 	[Fact]
@@ -223,6 +217,9 @@ public class PartsTests
 		Assert.DoesNotContain("Air filter", screen);
 		Host.Run("click Oil filter _cat0");
 		Assert.DoesNotContain("Oil filter _cat0", Host.Screen());
+		// repaired: the filter is kept, as new
+		Assert.Equal(12, Inventory.Get().GetSlotID(0));
+		Assert.Equal(1f, Inventory.Get().GetSlotCondition(0));
 	}
 
 	[Fact]

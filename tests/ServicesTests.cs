@@ -184,10 +184,13 @@ public class ServicesTests
 		Host.Run("mouse 0");
 		// the focus snaps to the sign ahead, about 3 m off
 		Assert.InRange(Camera.main.GetComponent<DepthOfField34>().focalPoint, 2.5f, 3.1f);
-		int photos = SteamScript.photosRequested;
+		// a hold takes the photo: the overlay and hints go for the shot, then come back
 		Host.Run("mouse 1");
+		screen = Host.Screen();
+		Assert.DoesNotContain("GUI/PhotoMode", screen);
+		Assert.DoesNotContain("take a photo", screen);
 		Host.Run("wait 1.5");
-		Assert.Equal(photos + 1, SteamScript.photosRequested);
+		Assert.Contains("GUI/Hint/Action2: Hold: take a photo", Host.Screen());
 		Host.Run("key Escape");
 		Host.Run("wait 1");
 		screen = Host.Screen();

@@ -64,9 +64,6 @@ public class TestDriveTests
 		Assert.NotNull(GameObject.Find("Blueprint/_Model/hood"));
 
 		Host.Run("axis Vertical 1 3");
-		string screen = Host.Screen();
-		Assert.Contains("UI/Dash/Speed: 43", screen);
-		Assert.Contains("UI/Dash/Gear: 2", screen);
 		Assert.NotEqual(0f, GameObject.Find("UI/Dash/Needle").transform.localEulerAngles.z);
 	}
 

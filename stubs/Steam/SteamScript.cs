@@ -11,9 +11,6 @@ public static class SteamScript
 
     public static string personaName = Environment.UserName;
 
-    /// <summary>Photo requests counted; nothing is captured.</summary>
-    public static int photosRequested { get; private set; }
-
     public static bool GetDLC1() { return false; }
     public static bool GetDLC2() { return false; }
     public static bool GetDLC3() { return false; }
@@ -21,6 +18,5 @@ public static class SteamScript
 
     public static void MakePhoto()
     {
-        photosRequested++;
     }
 }

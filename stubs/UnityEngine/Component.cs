@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_go.GetComponent(type); }
 		public Component GetComponentInChildren(Type type) { return m_go.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return m_go.GetComponentsInChildren(type); }

@@ -76,11 +76,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) { return Collect(type, false, false).ToArray(); }
 		public T[] GetComponents<T>() { return Collect(typeof(T), false, false).ConvertAll(c => (T)(object)c).ToArray(); }
 
