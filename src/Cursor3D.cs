@@ -29,7 +29,7 @@ public class Cursor3D : MonoBehaviour
 		SwitchMouseMode(mode);
 	}
 
-	public void SwitchMouseMode(mouseMode newMode)
+	public virtual void SwitchMouseMode(mouseMode newMode)
 	{
 		mode = newMode;
 		Screen.lockCursor = (mode == mouseMode.center);
@@ -37,26 +37,26 @@ public class Cursor3D : MonoBehaviour
 	}
 
 	/// <summary>Screen point the cursor is at (for Camera.ScreenPointToRay).</summary>
-	public Vector3 GetPosition()
+	public virtual Vector3 GetPosition()
 	{
 		if (mode == mouseMode.center) return new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0);
 		return Input.mousePosition;
 	}
 
-	public void HideCursor()
+	public virtual void HideCursor()
 	{
 		hidden = true;
 		Screen.showCursor = false;
 	}
 
-	public void ShowCursor()
+	public virtual void ShowCursor()
 	{
 		hidden = false;
 		Screen.showCursor = (mode == mouseMode.freewin);
 	}
 
 	/// <summary>The object under the cursor (-1 = none); another id starts the hold again.</summary>
-	public void SetHold1ID(int id)
+	public virtual void SetHold1ID(int id)
 	{
 		if (id == hold1ID) return;
 		hold1ID = id;
@@ -64,7 +64,7 @@ public class Cursor3D : MonoBehaviour
 	}
 
 	/// <summary>True once, in the frame the hold is complete.</summary>
-	public bool IsHold1()
+	public virtual bool IsHold1()
 	{
 		if (!holdDone && holdTimer >= holdTime)
 		{
@@ -75,12 +75,12 @@ public class Cursor3D : MonoBehaviour
 	}
 
 	/// <summary>The button is being held on the current object.</summary>
-	public bool IsHolding1()
+	public virtual bool IsHolding1()
 	{
 		return holdTimer > 0;
 	}
 
-	public void ResetHold()
+	public virtual void ResetHold()
 	{
 		holdTimer = 0;
 		holdDone = false;

@@ -5,14 +5,40 @@ using System;
 
 public partial class GameScript : MonoBehaviour {
 
-		public virtual IEnumerator PutOnBodyPart() { return new di(this).GetEnumerator(); }
+		public virtual IEnumerator PutOnBodyPart()
+		{
+			return new di(this).GetEnumerator();
+		}
+
 		internal sealed partial class di : Boo.Lang.GenericGenerator<object>
 		{
-			internal GameScript uj; public di(GameScript self_) { uj = self_; }
-			public override System.Collections.Generic.IEnumerator<object> GetEnumerator() { return new GameScript.di.dj(uj); }
+			internal GameScript uj;
+
+			public di(GameScript self_)
+			{
+				uj = self_;
+			}
+
+			public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+			{
+				return new GameScript.di.dj(uj);
+			}
+
 			internal sealed partial class dj : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 			{
-				internal string uk; internal int ul; internal int um; internal GameScript un; public dj(GameScript self_) { un = self_; }
+				internal string uk;
+
+				internal int ul;
+
+				internal int um;
+
+				internal GameScript un;
+
+				public dj(GameScript self_)
+				{
+					un = self_;
+				}
+
 				public override bool MoveNext()
 				{
 					if (_state == 1)

@@ -22,32 +22,32 @@ public class InteractiveObject : MonoBehaviour
 
 	// The highlight of a pointed-at IO is drawn by the renderer's highlighting effect, which draws
 	// nothing here; a dummy IO (car body, details) is never highlighted.
-	public void SetDummyIO(bool b)
+	public virtual void SetDummyIO(bool b)
 	{
 	}
 
-	public void SetMouseOver(bool b)
+	public virtual void SetMouseOver(bool b)
 	{
 	}
 
-	public void HOOff()
+	public virtual void HOOff()
 	{
 	}
 
 	/// <summary>Lets the highlighter pick up changed materials.</summary>
-	public void ReinitMaterials()
+	public virtual void ReinitMaterials()
 	{
 		Highlighter h = GetComponent(typeof(Highlighter)) as Highlighter;
 		if (h) h.ReinitMaterials();
 	}
 
-	public void SetLayerRecursively(int layer)
+	public virtual void SetLayerRecursively(int layer)
 	{
 		foreach (Transform t in GetComponentsInChildren(typeof(Transform), true)) t.gameObject.layer = layer;
 	}
 
 	/// <summary>Keeps the shaders of the object's materials, to be put back by ReplaceShader(false).</summary>
-	public void BackupShaders()
+	public virtual void BackupShaders()
 	{
 		if (!renderer) return;
 		Material[] mats = renderer.materials;
@@ -56,7 +56,7 @@ public class InteractiveObject : MonoBehaviour
 	}
 
 	/// <summary>true: the unmounted look (silhouette shader); false: the kept shaders.</summary>
-	public void ReplaceShader(bool b)
+	public virtual void ReplaceShader(bool b)
 	{
 		if (!renderer) return;
 		Material[] mats = renderer.materials;

@@ -43,7 +43,7 @@ public class Inventory : MonoBehaviour {
 		return instance;
 	}
 	
-	public void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 		ReadItems();

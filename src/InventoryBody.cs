@@ -40,7 +40,7 @@ public class InventoryBody : MonoBehaviour {
 		return instance;
 	}
 	
-	public void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 		ReadItems();

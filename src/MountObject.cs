@@ -17,7 +17,7 @@ public class MountObject : MonoBehaviour {
 	bool placeKept;
 	Vector3 inPosition;
 	
-	public void Awake()
+	public virtual void Awake()
 	{
 		if(collider) collider.enabled = false;
 	}

@@ -30,7 +30,7 @@ public class MouseLook : MonoBehaviour
 		targetFOV = orgFOV;
 	}
 
-	public void SetPhotoMode(bool on)
+	public virtual void SetPhotoMode(bool on)
 	{
 		photoMode = on;
 		if (!on) roll = 0;
@@ -38,13 +38,13 @@ public class MouseLook : MonoBehaviour
 		transform.localEulerAngles = new Vector3(e.x, e.y, roll);
 	}
 
-	public void Zoom(bool on)
+	public virtual void Zoom(bool on)
 	{
 		if (on) targetFOV = 40f; else targetFOV = orgFOV;
 		zooming = true;
 	}
 
-	public float GetCameraRoll()
+	public virtual float GetCameraRoll()
 	{
 		return roll;
 	}

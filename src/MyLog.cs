@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The developer console switch (DevButton): switchConsole turns it on and off. The stand-in has
-/// no console to draw, so only the state is kept and logged.
+/// The developer console switch (DevButton): switchConsole turns it on and off, and logs the
+/// state.
 /// </summary>
 [System.Serializable]
 public class MyLog : MonoBehaviour

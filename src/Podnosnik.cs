@@ -23,46 +23,46 @@ public class Podnosnik : MonoBehaviour
 		downY = transform.position.y;
 	}
 
-	public bool isUp()
+	public virtual bool isUp()
 	{
 		return pos == 1 && rise >= riseHeight;
 	}
 
-	public bool CanAcceptCar()
+	public virtual bool CanAcceptCar()
 	{
 		return pos == 0 && rise <= 0;
 	}
 
-	public void ConnectCar(CarLoader carLoader)
+	public virtual void ConnectCar(CarLoader carLoader)
 	{
 		car = carLoader;
 		carOffsetY = car.GetRootPosition().y - transform.position.y;
 	}
 
-	public void DisconnectCar()
+	public virtual void DisconnectCar()
 	{
 		car = null;
 	}
 
-	public int GetPosForSave()
+	public virtual int GetPosForSave()
 	{
 		return pos;
 	}
 
 	/// <summary>Puts the lifter at a saved position at once.</summary>
-	public void InstantSet(int p)
+	public virtual void InstantSet(int p)
 	{
 		pos = p;
 		rise = pos * riseHeight;
 		Apply();
 	}
 
-	public void Up()
+	public virtual void Up()
 	{
 		pos = 1;
 	}
 
-	public void Down()
+	public virtual void Down()
 	{
 		pos = 0;
 	}

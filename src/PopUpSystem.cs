@@ -23,18 +23,18 @@ public class PopUpSystem : MonoBehaviour
 		label.gameObject.SetActive(false);
 	}
 
-	public IEnumerator MoneyReceived(int money)
+	public virtual IEnumerator MoneyReceived(int money)
 	{
 		return Show("+" + money);
 	}
 
 	/// <summary>The fine for spilt oil (GameScript takes 100).</summary>
-	public IEnumerator OilClean()
+	public virtual IEnumerator OilClean()
 	{
 		return Show("-100");
 	}
 
-	public IEnumerator OilRefillCost(int cost)
+	public virtual IEnumerator OilRefillCost(int cost)
 	{
 		return Show("-" + cost);
 	}
