@@ -351,7 +351,7 @@ public partial class GameScript : MonoBehaviour
 			if (part != null && part.unmounted) SetIODescription(Localization.instance.Get(type), string.Empty, Localization.instance.Get("GUI_PutOn"));
 			else SetIODescription(string.Empty, string.Empty, string.Empty);
 		}
-		else if (part != null) SetIODescription(Localization.instance.Get(type), IOMouseOverCarLoader.GetPartNumberFromName(type.Substring(1)) <= 5 ? Localization.instance.Get("GUI_OpenClose") : string.Empty, Localization.instance.Get("GUI_TakeOff"));
+		else if (part != null && !io.dummy) SetIODescription(Localization.instance.Get(type), IOMouseOverCarLoader.GetPartNumberFromName(type.Substring(1)) <= 5 ? Localization.instance.Get("GUI_OpenClose") : string.Empty, Localization.instance.Get("GUI_TakeOff"));
 		else SetIODescription(Localization.instance.Get(type), string.Empty, string.Empty);
 	}
 	
@@ -378,6 +378,15 @@ public partial class GameScript : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// A click opens or closes the panel when the button comes up; a hold has taken it off instead.
+	/// </summary>
+	IEnumerator SwitchCarPartOnRelease(CarLoader car, carPart part, string name)
+	{
+		while (Input.GetMouseButton(0)) yield return null;
+		if (!part.unmounted) car.SwitchCarPart(name);
+	}
+	
+	/// <summary>
 	/// What a click (0) or a hold (1) on the hovered InteractiveObject does, by its type. In car
 	/// assembly a hold puts the hovered panel back on; in the garage a hold takes a panel off.
 	/// Upgrade places offer their upgrade until bought.
@@ -392,7 +401,7 @@ public partial class GameScript : MonoBehaviour
 		if (action == 1)
 		{
 			carPart part = GetIOMouseOverCarLoader();
-			if (part != null && !part.unmounted) IOMouseOverCarLoader.TakeOffCarPart(IOMouseOverType.Substring(1));
+			if (part != null && !part.unmounted && !IOMouseOverIO.dummy) IOMouseOverCarLoader.TakeOffCarPart(IOMouseOverType.Substring(1));
 			if (IOMouseOverType == "#radio") StopRadio();
 			return;
 		}
@@ -421,7 +430,7 @@ public partial class GameScript : MonoBehaviour
 			case "#door_rear_left":
 			case "#door_rear_right":
 			case "#trunk":
-				if (IOMouseOverCarLoader) IOMouseOverCarLoader.SwitchCarPart(IOMouseOverType.Substring(1));
+				if (IOMouseOverCarLoader) StartCoroutine(SwitchCarPartOnRelease(IOMouseOverCarLoader, GetIOMouseOverCarLoader(), IOMouseOverType.Substring(1)));
 				break;
 			case "#paintdoor":
 				if (garageUnLocks[0]) StartCoroutine(GoToPaintShop()); else UpgradeObject(IOMouseOverType);

@@ -12,6 +12,7 @@ public class InteractiveObject : MonoBehaviour
 	public string type = string.Empty;
 	public bool on = true;
 	public float distanceMod = 1f;
+	public bool dummy; // a part of the car that never comes off (body, details)
 
 	private Shader[] backupShaders = new Shader[0];
 
@@ -21,9 +22,10 @@ public class InteractiveObject : MonoBehaviour
 	}
 
 	// The highlight of a pointed-at IO is drawn by the renderer's highlighting effect, which draws
-	// nothing here; a dummy IO (car body, details) is never highlighted.
+	// nothing here.
 	public void SetDummyIO(bool b)
 	{
+		dummy = b;
 	}
 
 	public void SetMouseOver(bool b)

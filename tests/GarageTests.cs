@@ -96,6 +96,33 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void PanelsComeOffByAHoldTheBodyShellStays()
+	{
+		Continue(new int[0], ("#CarSetup1", 2, false));
+		foreach (string panel in new[] { "hood", "door_front_right", "trunk", "body" })
+		{
+			Host.Run("look Car/_Model/" + panel);
+			Host.Run("mouse 0.6");
+			Host.Run("wait 1.5");
+		}
+		// round the front of the car to its left side: the front left door, not the steering wheel
+		Host.Run("look Places/Lifter2");
+		Host.Run("axis Vertical 1 1.5");
+		Host.Run("axis Horizontal -1 3.4");
+		World.Use("Car/_Model/door_front_left", "wait 1.5");
+		Assert.True(Car(0).GetPartInfo("door_front_left").switched);
+		World.Use("Car/_Model/door_front_left", "wait 1.5");
+		Assert.False(Car(0).GetPartInfo("door_front_left").switched);
+		Host.Run("mouse 0.6");
+		Host.Run("wait 1.5");
+		Host.Run("key I");
+		string screen = Host.Screen();
+		foreach (string name in new[] { "Hood", "Front right door", "Trunk lid", "Front left door" })
+			Assert.Contains("List/Rino Piccolo " + name + " _catbody/PartName", screen);
+		Assert.Equal(4, InventoryBody.Get().ItemsInSlotsCount());
+	}
+
+	[Fact]
 	public void MoveCarIsRefusedWhenTakenOrLifterUpThenGoesToParking()
 	{
 		Continue(new[] { 8 }, ("#CarSetup1", 2, false), ("#CarSetup2", 1, true));

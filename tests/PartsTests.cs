@@ -113,25 +113,22 @@ public class PartsTests
 	public void BodyPanelComesOffAndGoesBackOnAsAnotherVariant()
 	{
 		Garage(new int[0]);
-		InventoryBody.Get().AddToSlot(1051, 0.8f, true);
-		// walk to the front of the car
-		Host.Run("look Places/Lifter2");
-		Host.Run("axis Vertical 1 2.25");
-		Host.Run("axis Horizontal -1 1.65");
-		Host.Run("look Car/_Model/bumper_front");
+		InventoryBody.Get().AddToSlot(1050, 0.8f, true);
+		Host.Run("look Car/_Model/hood");
 		Host.Run("mouse 0.8");
 		Host.Run("wait 1.5");
+		Host.Run("look Car/_Model/fender_front_right");
 		Host.Run("key Alpha2");
-		Host.Run("look Car/_Model/bumper_front");
+		Host.Run("look Car/_Model/hood");
 		Host.Run("mouse 0.8");
-		Assert.Contains("InventoryMount/Scroll/List/Rino Piccolo Front bumper _catbody", Host.Screen());
-		Host.Run("click Rino Piccolo Sport front bumper _catbody");
+		Assert.Contains("InventoryMount/Scroll/List/Rino Piccolo Hood _catbody", Host.Screen());
+		Host.Run("click Rino Piccolo Sport hood _catbody");
 		Host.Run("wait 1.5");
-		carPart bumper = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("bumper_front");
-		Assert.False(bumper.unmounted);
-		Assert.Equal(1051, bumper.tunedID);
-		Assert.Equal("bumper_front_sport", bumper.handle.name);
-		Assert.Equal(1008, InventoryBody.Get().GetSlotID(0));
+		carPart hood = CarLoaderPlaces.Get().carLoaders[0].GetPartInfo("hood");
+		Assert.False(hood.unmounted);
+		Assert.Equal(1050, hood.tunedID);
+		Assert.Equal("hood_sport", hood.handle.name);
+		Assert.Equal(1000, InventoryBody.Get().GetSlotID(0));
 	}
 
 	/// <summary>The right seat taken off with a sport seat in the body inventory, and its place's mount list open.</summary>
