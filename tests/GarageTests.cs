@@ -123,6 +123,17 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void ClosedHoodHidesTheEngineBayOfABiggerEngine()
+	{
+		World.Fresh();
+		Saves.NamedProfile();
+		Saves.Car("#CarSetup1", "car_RoyaleBianco", 2);
+		Restart();
+		Host.Run("look Car/_Model/hood");
+		Assert.Contains("GUI/Hint/Name: Hood", Host.Screen());
+	}
+
+	[Fact]
 	public void MoveCarIsRefusedWhenTakenOrLifterUpThenGoesToParking()
 	{
 		Continue(new[] { 8 }, ("#CarSetup1", 2, false), ("#CarSetup2", 1, true));

@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using static World;
 using Xunit;
@@ -106,25 +105,21 @@ public class PaintShopTests
 		Assert.Contains("GUI/InspectOil/root/Label", Host.Screen());
 		Assert.Equal(1 - level * 0.7f, GameObject.Find("TexFull").GetComponent<NGUI_ClipTexture>().amount, 3);
 		Host.Run("key Escape");
-		// drained onto the floor: a fine
-		PartScript plug = GameObject.Find("engine_i4/oil_drain_plug").GetComponent<PartScript>();
-		plug.ActionUnMount(); // a hold on the plug (the orbit camera turns off it before a hold ends)
+		// drained onto the floor by a hold on the plug: a fine
+		Hold("engine_i4/oil_drain_plug");
 		Host.Run("wait 8");
 		Host.Run("key Escape");
 		Assert.Equal(0, Car().GetOilLevel());
 		Assert.Equal(4900 - paid, Money());
-		// the oil bin carried under the car and put down; drained into it: no fine
+		// the oil bin fetched, carried under the plug and put down, a step back; drained into it: no fine
+		WalkTo("OlejPojemnik/utylizacja_oleju", 1);
 		Use("OlejPojemnik/utylizacja_oleju", "wait 1.5");
-		Host.Run("look engine_i4/oil_drain_plug");
-		Vector3 to = plug.transform.position;
-		to.y = 0;
-		Host.Run("axis Vertical 1 " + ((to.magnitude - 0.15f) / 2).ToString(CultureInfo.InvariantCulture));
+		WalkTo("engine_i4/oil_drain_plug", 0.15f);
 		Host.Run("mouse 0");
-		Host.Run("wait 0.5");
+		Host.Run("axis Vertical -1 0.7");
 		Assert.False(GameScript.Get().GetHaveOilBin());
 		Car().SetOilLevelAndCondition(0.5f, 0.2f);
-		EngineBay();
-		plug.ActionUnMount();
+		Hold("engine_i4/oil_drain_plug");
 		Host.Run("wait 5");
 		Host.Run("key Escape");
 		Assert.Equal(0, Car().GetOilLevel());

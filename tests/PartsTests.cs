@@ -76,6 +76,7 @@ public class PartsTests
 	{
 		Garage(new int[0]);
 		World.EngineBay();
+		Host.Run("axis Vertical 1 1"); // from above: the ignition coil hides the valve cover from the side
 		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("look engine_i4/valve_cover");
 		Host.Run("mouse 1.2");
@@ -153,6 +154,7 @@ public class PartsTests
 		Host.Run("key Escape");
 		Host.Run("key Alpha1");
 		World.EngineBay();
+		Host.Run("axis Vertical 1 1"); // from above: the ignition coil hides the valve cover from the side
 		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("look engine_i4/valve_cover");
 		Host.Run("mouse 1.2");

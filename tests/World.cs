@@ -30,9 +30,20 @@ public static class World
 		return Host.Screen();
 	}
 
-	/// <summary>Opens the hood and clicks the engine bay: the parts can be picked.</summary>
+	/// <summary>On foot: turns to a thing and walks up to `stop` metres short of it (2 m/s).</summary>
+	public static void WalkTo(string path, float stop)
+	{
+		Host.Run("look " + path);
+		Vector3 to = GameObject.Find(path).transform.position - Camera.main.transform.position;
+		to.y = 0;
+		if (to.magnitude > stop) Host.Run("axis Vertical 1 " + ((to.magnitude - stop) / 2).ToString(System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>Walks up to the car (the engine bay is seen over the fender from 1.5 m), opens the hood
+	/// and clicks the engine bay: the parts can be picked.</summary>
 	public static void EngineBay()
 	{
+		WalkTo("engine_i4/zone", 1.5f);
 		for (int i = 0; i < 2; i++) { Host.Run("look engine_i4/zone"); Host.Run("mouse 0"); Host.Run("wait 1.5"); }
 	}
 }
