@@ -132,6 +132,19 @@ public class PartsTests
 		Assert.Equal(1000, InventoryBody.Get().GetSlotID(0));
 	}
 
+	[Fact]
+	public void PartExaminedByHandShowsItsCondition()
+	{
+		Garage(new int[0]);
+		World.EngineBay();
+		Host.Run("key Alpha3");
+		World.Use("engine_i4/oil_filler_cap", "wait 1");
+		Host.Run("look engine_i4/oil_filler_cap");
+		Assert.DoesNotContain("Inspector/Condition", Host.Screen());
+		Host.Run("mouse 0.6");
+		Assert.Contains("GUI/PartsPanel/Inspector/Condition: 100%", Host.Screen());
+	}
+
 	/// <summary>The right seat taken off with a sport seat in the body inventory, and its place's mount list open.</summary>
 	static void SeatMountListWithASportSeat()
 	{
