@@ -76,6 +76,7 @@ public class PartsTests
 	{
 		Garage(new int[0]);
 		World.EngineBay();
+		Host.Run("axis Vertical 1 1"); // from above: the ignition coil hides the valve cover from the side
 		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("look engine_i4/valve_cover");
 		Host.Run("mouse 1.2");
@@ -114,10 +115,12 @@ public class PartsTests
 	{
 		Garage(new int[0]);
 		InventoryBody.Get().AddToSlot(1050, 0.8f, true);
-		CarLoaderPlaces.Get().carLoaders[0].TakeOffCarPart("hood"); // what a hold on the hood calls (the hold's click opens it, and a panel opening is not taken off)
-		Host.Run("wait 1.5");
 		Host.Run("look Car/_Model/hood");
+		Host.Run("mouse 0.8");
+		Host.Run("wait 1.5");
+		Host.Run("look Car/_Model/fender_front_right");
 		Host.Run("key Alpha2");
+		Host.Run("look Car/_Model/hood");
 		Host.Run("mouse 0.8");
 		Assert.Contains("InventoryMount/Scroll/List/Rino Piccolo Hood _catbody", Host.Screen());
 		Host.Run("click Rino Piccolo Sport hood _catbody");
@@ -127,6 +130,19 @@ public class PartsTests
 		Assert.Equal(1050, hood.tunedID);
 		Assert.Equal("hood_sport", hood.handle.name);
 		Assert.Equal(1000, InventoryBody.Get().GetSlotID(0));
+	}
+
+	[Fact]
+	public void PartExaminedByHandShowsItsCondition()
+	{
+		Garage(new int[0]);
+		World.EngineBay();
+		Host.Run("key Alpha3");
+		World.Use("engine_i4/oil_filler_cap", "wait 1");
+		Host.Run("look engine_i4/oil_filler_cap");
+		Assert.DoesNotContain("Inspector/Condition", Host.Screen());
+		Host.Run("mouse 0.6");
+		Assert.Contains("GUI/PartsPanel/Inspector/Condition: 100%", Host.Screen());
 	}
 
 	/// <summary>The right seat taken off into the body inventory, and its place's mount list open.</summary>
@@ -150,6 +166,7 @@ public class PartsTests
 		Host.Run("key Escape");
 		Host.Run("key Alpha1");
 		World.EngineBay();
+		Host.Run("axis Vertical 1 1"); // from above: the ignition coil hides the valve cover from the side
 		World.Use("engine_i4/valve_cover", "wait 1");
 		Host.Run("look engine_i4/valve_cover");
 		Host.Run("mouse 1.2");
