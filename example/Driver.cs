@@ -87,6 +87,8 @@ public static class Driver
 		if (!UnityEngine.Screen.lockCursor) Input.SetMousePosition(cam.WorldToScreenPoint(go.transform.position));
 		else
 		{
+			// One frame first lets a walk settle (the head bob puts the camera back to its height), so the aim holds.
+			Frames(1);
 			cam.transform.LookAt(go.transform.position);
 			Input.SetMousePosition(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f));
 		}
