@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -202,6 +203,14 @@ public class MenuTests
 		Assert.Equal("Polish", PlayerPrefs.GetString("Language"));
 		Host.Run("frames 1");
 		Assert.Contains("UI/Info/Welcome: Witaj", Host.Screen());
+	}
+
+	[Fact]
+	public void LanguageFilesHoldTheSameKeys()
+	{
+		Func<string, string[]> keys = name => File.ReadAllLines(Path.Combine(Application.dataPath, "Languages", name + ".txt"))
+			.Select(l => l.Trim()).Where(l => l != "" && !l.StartsWith("//")).Select(l => l.Substring(0, l.IndexOf('=')).Trim()).OrderBy(k => k).ToArray();
+		Assert.Equal(keys("English"), keys("Polish"));
 	}
 
 	[Fact]
