@@ -90,7 +90,11 @@ public class PaintShopTests
 	[Fact]
 	public void OilDrainRefillDipstickBinAndZero()
 	{
-		Saves.Garage(5000, 1200, 2);
+		// a car with a big engine ([engine] scale 2)
+		World.Fresh();
+		Saves.Profile(5000, 1200);
+		Saves.Car("#CarSetup1", "car_BoltReptilia", 2);
+		Saves.Enter("garaz");
 		Car().SetOilLevelAndCondition(0.5f, 0.2f);
 		// the filler cap: pour for 3 s, Escape pays for what went in
 		Hold("engine_i4/oil_filler_cap");
