@@ -190,19 +190,20 @@ public class GarageTests
 	{
 		Continue(new int[0]);
 		World.Use("Wall/LifterControl1", "wait 3.5");
-		// the bin carried under the lifter and put down there
-		World.Use("OlejPojemnik/utylizacja_oleju", "wait 1.2");
-		Host.Run("look Places/Lifter1");
-		Host.Run("axis Vertical 1 1.5");
-		Host.Run("mouse 0");
-		World.Use("Wall/LifterControl1", "wait 3.5");
+		// the bin carried to a place and put down there, then the lifter's control clicked
+		void BinTo(string place)
+		{
+			World.Use("OlejPojemnik/utylizacja_oleju", "wait 1.2");
+			Host.Run("look " + place);
+			Host.Run("axis Vertical 1 1.5");
+			Host.Run("mouse 0");
+			World.Use("Wall/LifterControl1", "wait 3.5");
+		}
+		// under the lifter, it stays up
+		BinTo("Places/Lifter1");
 		Assert.True(Lifter(0).isUp());
 		// taken away, the lifter goes down
-		World.Use("OlejPojemnik/utylizacja_oleju", "wait 1.2");
-		Host.Run("look Places/Lifter2");
-		Host.Run("axis Vertical 1 1.5");
-		Host.Run("mouse 0");
-		World.Use("Wall/LifterControl1", "wait 3.5");
+		BinTo("Places/Lifter2");
 		Assert.True(Lifter(0).CanAcceptCar());
 	}
 
