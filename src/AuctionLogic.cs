@@ -396,9 +396,9 @@ public class AuctionLogic : MonoBehaviour
     {
         Screen.lockCursor = false;
         Screen.showCursor = false;
-        // The player may not outbid themselves. Money must exceed the current bid, not current
-        // plus bidAmount.
-        if (startedAuction && !lastBidByPlayer && GlobalData.money > currentBid && freePlaces)
+        // The player may not outbid themselves. Money must cover the raised bid, current plus
+        // bidAmount.
+        if (startedAuction && !lastBidByPlayer && GlobalData.money >= currentBid + bidAmount && freePlaces)
         {
             bidButton.isEnabled = true;
         }

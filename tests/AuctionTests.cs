@@ -24,6 +24,11 @@ public class AuctionTests
 		// Skip the first car: the next one comes.
 		Assert.StartsWith("clicked", Host.Run("click GUI/NextCar"));
 		Host.Run("wait 8");
+		// Money above the current bid but short of the next one: no bid.
+		GlobalData.money = int.Parse(Host.Screen().Split("GUI/CurrentBid: ")[1].Split('$')[0]) + 100;
+		Host.Run("frames 1");
+		Assert.StartsWith("refused", Host.Run("click GUI/Bid"));
+		GlobalData.money = 100000;
 		// Bid until the other bidder gives up and the car is sold to the player.
 		for (int i = 0; i < 100 && !Host.Screen().Contains("SOLD"); i++)
 		{
