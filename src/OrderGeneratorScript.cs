@@ -794,11 +794,12 @@ public class OrderGeneratorScript : MonoBehaviour
             
             foreach(var jb in job.jobParts)
                 foreach(var zParts in jb.partList){
-                    if (zParts == i) found = true;
+                    // A body job's list holds panel numbers, not part indices.
+                    if (zParts == i && jb.type != 5) found = true;
                 }
                 
-            // Parts in any job part are excluded, so only the parts the customer did not ask about
-            // go into the average.
+            // Parts in any job part but a body job are excluded, so only the parts the customer did
+            // not ask about go into the average.
             if (found) continue;    
                 
             // Unmounted parts still count in the divisor but add nothing, so removing a part

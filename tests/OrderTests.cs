@@ -201,6 +201,25 @@ public class OrderTests
 	}
 
 	[Fact]
+	public void ABodyJobLeavesNoOtherPartOutOfTheWorseShapeCheck()
+	{
+		Saves.Garage(2000, 5000, -1);
+		Host.Run("wait 3");
+		Phone();
+		for (int i = 0; i < 4; i++) { Host.Run("click OrderItem0/NoButton"); Host.Run("wait 6"); }
+		Assert.Contains("OrderItem0/desc: - The body needs work.", Host.Screen());
+		Host.Run("click OrderItem0/YesButton");
+		Host.Run("wait 5");
+		CarLoader car = Customer();
+		// the part whose child index is a damaged panel's number is no part of the body job
+		int panel = ES2.LoadList<int>("profile0/jobs?tag=jobcar0jobparts0partPath")[0];
+		((PartScript)car.GetRoot().GetComponentsInChildren(typeof(PartScript))[panel]).SetCondition(0f);
+		OrderInfo();
+		Host.Run("click GUI/OrderInfo/OrderItem/YesButton");
+		Assert.Contains("The car is in worse shape than it came in.", Host.Screen());
+	}
+
+	[Fact]
 	public void PendingAndAcceptedOrdersSurviveSavingAndLoading()
 	{
 		CarLoader car = Accepted();
