@@ -230,6 +230,8 @@ public class ParkingLogic : MonoBehaviour
         // it does not load again.
         ES2.Save<bool>(GameScript.parkingOccupied, profilePath + "garage?tag=parkingOccupied");
         ES2.Delete("profile" + GameSettings.selectedProfile + "/parking" + (carNo + startLoadFrom));
+        // The selection moves on to a car still on the lot, if any.
+        NextCar();
     }
 
     public virtual void InformationWindow(string text)

@@ -35,6 +35,7 @@ public class ParkingTests
 		Assert.Equal("P3", Shown());
 		Host.Run("click GUI/Move");
 		Assert.False(Saves.Exists("parking2"));
+		Assert.Equal("P1", Shown());
 		Host.Run("click GUI/Quit");
 		Host.Run("wait 4");
 		Assert.Equal("garaz", Application.loadedLevelName);
