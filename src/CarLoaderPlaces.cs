@@ -43,15 +43,15 @@ public class CarLoaderPlaces : MonoBehaviour
         int iGarageOccupied1 = -1;
         int iGarageOccupied2 = -1;
         int iGarageOccupied3 = -1;
-        bool[] bGarageOccupied = new bool[10];
-        for(int i=0; i<10; i++)
+        // Places 0..9 and the parking, 10.
+        bool[] bGarageOccupied = new bool[11];
+        for(int i=0; i<11; i++)
             bGarageOccupied[i] = false;
 		
 		if(ES2.Exists(gsPrefix + "#CarSetup1?tag=place"))
 		{
 			bGarageOccupied1 = true;
 			iGarageOccupied1 = ES2.Load<int>(gsPrefix + "#CarSetup1?tag=place");
-            // A saved place outside 0..9 would throw here, since the array has ten entries.
             bGarageOccupied[iGarageOccupied1] = true;
 		}
 		if(ES2.Exists(gsPrefix + "#CarSetup2?tag=place"))

@@ -352,13 +352,13 @@ public class Raycast : MonoBehaviour
 				{
 					mountObject.mouseOver = true;
 				}
-				if (mountObject.GetCanBeUnmount())
+				if ((bool)mountObject && mountObject.GetCanBeUnmount())
 				{
 					GameScript.Get().FocusedOnMount(true);
 				}
 				// GetMouseButton is true on every frame the button is held, so Action is called
 				// each of those frames, not once per click.
-				if (Input.GetMouseButton(0))
+				if ((bool)mountObject && Input.GetMouseButton(0))
 				{
 					mountObject.Action();
 				}
