@@ -293,6 +293,8 @@ public class CarLoader : MonoBehaviour {
 		// queued.
 		if(!done) yield break ;
 		done = false ;
+		// A new car takes its own spring rest positions.
+		czapkaOldPos = sprezynaOldPos = palakWAmorkuOldPos = Vector3.zero ;
 		
 		Debug.Log("LoadCar " + name) ;
 		System.Diagnostics.Stopwatch stopwatch = new System.Diagnostics.Stopwatch();
@@ -1002,9 +1004,9 @@ public class CarLoader : MonoBehaviour {
 		//FRONT RIGHT
 		Transform czapka = s_frontRight_h.transform.Find("czapkaAmorPrzod_1") ;
 		if(czapka && s_frontSpringLength != 0){
-			// The rest position of the cap is captured once, from the first call with a non-zero
-			// spring length. Later calls (for example from liveUpdate every frame) offset from
-			// that stored point instead of from the already moved one, so the offset does not
+			// The rest position of the cap is captured once a car, from the first call with a
+			// non-zero spring length. Later calls (for example from liveUpdate every frame) offset
+			// from that stored point instead of from the already moved one, so the offset does not
 			// accumulate. The left side reuses the right side's stored rest position.
 			if(czapkaOldPos == Vector3.zero) czapkaOldPos = czapka.localPosition ;
 			czapka.localPosition = (czapkaOldPos + czapka.up * s_frontSpringLength) ;
@@ -1232,7 +1234,7 @@ public class CarLoader : MonoBehaviour {
 			w_rearLeftWheel_h.transform.localRotation = q ;
 		}
 		//ONE SIZE RIMS
-		if(w_frontRightWheel_h.transform.childCount == 0) rimOneSize = true ;
+		rimOneSize = w_frontRightWheel_h.transform.childCount == 0 ;
 		
 		//TIRE
 		//Rotate wheel visible
@@ -1404,7 +1406,7 @@ public class CarLoader : MonoBehaviour {
 				string[] parts = m.name.Split(" " [0]);
 				if(parts[0] == "body_paint") m.color = color ;
 				if(parts[0] == "body_paint_plastic") m.color = color ;
-				if(parts[0] == "body_mat") m.color = color * 0.3f ;
+				if(parts[0] == "body_mat") m.color = color * 0.7f ;
 				if(!m.HasProperty("_RustValue")){
 					continue ;
 				} 

@@ -12,14 +12,13 @@ public class ChipTuningGame : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// The upper bound of Random.Range with ints is exclusive, so this gives 0..8, and 0 stays
-		// until CorrectNumbers runs.
-		numbers[0] = Random.Range(0,9);
-        numbers[1] = Random.Range(0,9);
-        numbers[2] = Random.Range(0,9);
+		// The upper bound of Random.Range with ints is exclusive, so this gives 1..9.
+		numbers[0] = Random.Range(1,10);
+        numbers[1] = Random.Range(1,10);
+        numbers[2] = Random.Range(1,10);
 		// Only the first two bars are forced apart; the third may still match them.
 		while(numbers[0] == numbers[1])
-	        numbers[1] = Random.Range(0,9);
+	        numbers[1] = Random.Range(1,10);
     }
 	
 	/// <summary>
