@@ -174,11 +174,14 @@ public partial class GameScript : MonoBehaviour
 			this.mouseLook.Zoom (false);
 			maxCam.Zoom (false);
 			// The flag clears before the 0.75 s wait, so a new open can start while the mesh is
-			// still animating out. The mesh is only deactivated after the wait.
+			// still animating out. The mesh is only deactivated after the wait, unless that new
+			// open has shown it again.
 			showTablet = false;
 			yield return new WaitForSeconds (0.75f);
-			tabletMesh.SetActive (false);
-			BlockPausing (false);
+			if (!showTablet) {
+				tabletMesh.SetActive (false);
+				BlockPausing (false);
+			}
 		}
 	}
 	/// <summary>

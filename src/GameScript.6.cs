@@ -414,8 +414,11 @@ public partial class GameScript : MonoBehaviour {
 							YieldDefault(1);
 							return false;
 						case 4:
-							owner.tabletMesh.SetActive(false);
-							owner.BlockPausing(false);
+							if (!owner.showTablet)
+							{
+								owner.tabletMesh.SetActive(false);
+								owner.BlockPausing(false);
+							}
 							YieldDefault(1);
 							return false;
 						default:
@@ -466,7 +469,8 @@ public partial class GameScript : MonoBehaviour {
 							// begin while the tablet is still lowering.
 							owner.showTablet = false;
 							// The 0.75 s wait outlasts the 0.65 s lowering tween. The mesh is
-							// deactivated and pausing unblocked only after it is out of view.
+							// deactivated and pausing unblocked only after it is out of view, and
+							// not when a new show has raised it again in the meantime.
 							return Yield(4, new UnityEngine.WaitForSeconds(0.75f));
 					}
 				}

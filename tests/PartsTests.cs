@@ -255,5 +255,11 @@ public class PartsTests
 		screen = Host.Screen();
 		Assert.Contains("Spark plug", screen);
 		Assert.DoesNotContain("Brake pads", screen);
+		// closed and opened again while it is still going down: it stays up
+		Host.Run("key Escape");
+		Host.Run("wait 0.3");
+		Host.Run("key T");
+		Host.Run("wait 1");
+		Assert.Contains("Spark plug", Host.Screen());
 	}
 }
