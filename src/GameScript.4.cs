@@ -34,11 +34,11 @@ public partial class GameScript : MonoBehaviour {
 			if (IOMouseOverCarLoader.GetCustomerCar ()) {
 				InformationWindow ("GUI_CustomerCarInParking", false);
 				// This branch does not return after a rejection. The free-place search still runs,
-				// and a second information window can open on top of the first.
+				// but its message is shown only when no other has been, so one window opens.
 				no = -1;
 			}
 			int i = FindFreeParkingPlace ();
-			if (i == -1) {
+			if (no == 10 && i == -1) {
 				InformationWindow ("GUI_CarsLimitInParkingNew", false);
 				no = -1;
 			}
@@ -294,13 +294,16 @@ public partial class GameScript : MonoBehaviour {
 		}
 	}
 	public virtual void AskWindow (string text, UIEventListener.VoidDelegate okButtonSendTo, bool localize, bool forPC) {
-		// This list of menus differs from the one in CancelWindow, which also checks
-		// showInventoryPartSelect, showOrders, showMoveCar and showMap. An ask window opened from
-		// one of those still saves a mode that CancelWindow will not restore.
+		// The mode is saved only when no menu has saved it already, and CancelWindow restores it
+		// under the same list of menus.
 		if (!showParkingMenu && 
 			!showInventory && 
 			!showInventoryRepair && 
+			!showInventoryPartSelect && 
+			!showOrders && 
 			!showOrderInfo && 
+			!showMoveCar && 
+			!showMap && 
 			!showToolboxMenu && 
 			!showCustomizeGarage && 
 			mode != gameMode.PaintShop && 
@@ -329,8 +332,8 @@ public partial class GameScript : MonoBehaviour {
 		UIEventListener.Get (newItem.transform.FindChild ("NoButton").gameObject).onClick = CancelWindow;
 	}
 	public virtual void InformationWindow (string text, bool forPC) {
-		// InformationWindowNoLocal repeats this list without the PaintShop check, and it always
-		// adds its window to gui_askPanel, even when forPC is set.
+		// InformationWindowNoLocal repeats this list, and the window goes to the PC panel when
+		// forPC is set.
 		if (!showParkingMenu && 
 			!showInventory && 
 			!showInventoryRepair && 
@@ -369,6 +372,7 @@ public partial class GameScript : MonoBehaviour {
 			!showToolboxMenu && 
 			!showMap && 
 			!showCustomizeGarage && 
+			mode != gameMode.PaintShop && 
 			!showTablet)
 			SaveRestoreLastMode (true);
 		if (!showInventory && !showParkingMenu && !showInventoryRepair)
@@ -380,7 +384,7 @@ public partial class GameScript : MonoBehaviour {
 		mouseLook.readInput = false;
 		maxCam.block = true;
 		var go = (!forPC ? Resources.Load ("InformationWindow") : Resources.Load ("InformationWindowPC"));
-		GameObject newItem = NGUITools.AddChild (gui_askPanel, (GameObject)go);
+		GameObject newItem = (!forPC ? NGUITools.AddChild (gui_askPanel, (GameObject)go) : NGUITools.AddChild (gui_askPanelPC, (GameObject)go));
 		newItem.transform.localPosition = (new Vector3 (0, 0, -8));
 		((UILabel)((UILabel)newItem.transform.FindChild ("question").GetComponent (typeof(UILabel)))).text = text;
 		UIEventListener.Get (newItem.transform.FindChild ("YesButton").gameObject).onClick = CancelWindow;
