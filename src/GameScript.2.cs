@@ -285,9 +285,7 @@ public partial class GameScript : MonoBehaviour
 		FocusOnPart(null);
 		CleanUnfinishedUnMount();
 		CleanUnfinishedMount();
-		// IOMouseOverCarLoader is used here without a null check, unlike in the other mode
-		// switches.
-		IOMouseOverCarLoader.ShowCarConditions();
+		if(IOMouseOverCarLoader){IOMouseOverCarLoader.ShowCarConditions();}
 		
 		mode=gameMode.ExamineCondition;		
 		UpdateGUIControlsInfo();

@@ -512,10 +512,10 @@ public partial class GameScript : MonoBehaviour
 		if ((bool)(loadingScene)) {
 			yield break;
 		}
-		loadingScene = true;
 		NGUITools.SetActive (gui_pickcar, false);
 		showPickCar = false;
 		if (carLoader.GetCarFileName () != string.Empty) {
+			loadingScene = true;
 			carLoader.CloseCarParts ();
 			
 			GlobalData.completed_TestDrive = false;

@@ -27,10 +27,10 @@ public partial class GameScript : MonoBehaviour
 	{
 		obj.layer = newLayer;
 		
-		// Only direct children get the new layer; deeper descendants keep their old layer.
+		// Each child passes the new layer on to its own children.
 		foreach (Transform tr in obj.transform) 
 		{
-			tr.gameObject.layer = newLayer;
+			SetLayerRecursively(tr.gameObject, newLayer);
 		}
 	}
 	

@@ -701,16 +701,16 @@ public partial class GameScript : MonoBehaviour {
 							{
 								return false;
 							}
-							owner.loadingScene = true;
 							NGUITools.SetActive(owner.gui_pickcar, false);
 							owner.showPickCar = false;
 							// A car with no file name ends the routine after hiding the pick-car
-							// GUI, and nothing is saved.
+							// GUI; nothing is saved and no load is under way.
 							if (!(loader.GetCarFileName() != string.Empty))
 							{
 								YieldDefault(1);
 								return false;
 							}
+							owner.loadingScene = true;
 							loader.CloseCarParts();
 							// The test-drive flag is reset and the car file recorded before
 							// saving, so both are written with the save.
