@@ -26,6 +26,12 @@ public class ComputerLogic : MonoBehaviour
         compTunedOn = true;
     }
 
+    public virtual void Start()
+    {
+        if (compCam)
+            oldCompRT = compCam.targetTexture;
+    }
+
     public virtual void SetcompTunedOn(bool b)
     {
         compTunedOn = b;

@@ -352,7 +352,7 @@ public class GameSettings : MonoBehaviour
 			else if (estCores >= 6) estFilRate = estFilRate * 3;
 			else if (estCores >= 3) estFilRate = estFilRate * 2;
 			if (estVRam >= 2048) estFilRate = estFilRate * 3;
-			if (estVRam >= 1024) estFilRate = estFilRate * 2;
+			else if (estVRam >= 1024) estFilRate = estFilRate * 2;
 			else if (estVRam <= 512) estFilRate = estFilRate / 2;
 		}
 		float desiredFillRate = (estimatedFPS / 1000000.0f) * estimatedResolution * 320;

@@ -341,7 +341,7 @@ public class MenuControl : MonoBehaviour
 		catch (System.Exception e)
 		{
 			// Any IO failure is shown to the player, and the button and global refresh is skipped.
-			InformationWindow("RECOVER BACKUP ERROR/n" + e.Message);
+			InformationWindow("RECOVER BACKUP ERROR\n" + e.Message);
 			return;
 		}
 

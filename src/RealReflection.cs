@@ -37,10 +37,10 @@ public class RealReflection : MonoBehaviour
 		{
 			return;
 		}
-		// A mask of 63 sets all six face bits, so every face renders on the first call.
-		this.UpdateCubemap(63);
 		// Integer division: presets 0, 2 and 3 give 256, 512 and 1024.
 		this.cubemapSize = 1024 / (4 - GameSettings.gfxPreset);
+		// A mask of 63 sets all six face bits, so every face renders on the first call.
+		this.UpdateCubemap(63);
 		Debug.Log(RuntimeServices.op_Addition("Realtime cubemap :", this.cubemapSize));
 	}
 
@@ -154,7 +154,10 @@ public class RealReflection : MonoBehaviour
 	{
 		// UpdateCubemap recreates both the camera and the texture on its next call, because it
 		// checks whether each still exists.
-		UnityEngine.Object.DestroyImmediate(this.cam);
+		if ((bool)this.cam)
+		{
+			UnityEngine.Object.DestroyImmediate(((Component)this.cam).gameObject);
+		}
 		UnityEngine.Object.DestroyImmediate(this.rtex);
 	}
 

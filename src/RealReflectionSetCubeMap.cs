@@ -82,6 +82,10 @@ public class RealReflectionSetCubeMap : MonoBehaviour
 					obj = RuntimeServices.Coerce(obj, typeof(Transform));
 				}
 				Transform transform = (Transform)obj;
+				if (!(bool)((Component)transform).renderer)
+				{
+					continue;
+				}
 				int num = 0;
 				Material[] materials = ((Component)transform).renderer.materials;
 				int num2 = ((Array)materials).Length;

@@ -82,6 +82,7 @@ public class ScreenFader : MonoBehaviour
 		// Starts from fully clear, so a fade already in progress jumps back before fading to
 		// black.
 		this.panel.alpha = 0f;
+		this.fadingToScreen = false;
 		TweenAlpha.Begin(this.gameObject, time, 1f);
 	}
 

@@ -37,7 +37,7 @@ public class UIDemo : MonoBehaviour {
         else
             menuAlpha = Mathf.Lerp(menuAlpha, 0, Time.deltaTime * 2);
 
-        if(menuAlpha == 0 && menuAlpha <= 0.01f)
+        if(!showMenu && menuAlpha <= 0.01f)
             return;
 
         Color oldColor = GUI.color;
@@ -156,10 +156,13 @@ public class UIDemo : MonoBehaviour {
         //polls for input from keyboard
         if(keyEditInfo.editing)
         {
-            // A bind ends editing only on the next frame, so later OnGUI passes in this frame
-            // still poll and may bind and save again.
+            // A bind ends editing at once, so later OnGUI passes in this frame neither poll nor
+            // bind and save again.
             if(PollForInput() == false)
+            {
+                keyEditInfo.editing = false;
                 StartCoroutine(AllowKeys());
+            }
         }
 
     }

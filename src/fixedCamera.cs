@@ -37,6 +37,7 @@ public class fixedCamera :  MonoBehaviour {
 		maxXdegCalc= new Vector2(Mathf.Clamp(srX+maxXdeg.x, -360, 360), Mathf.Clamp(srX+maxXdeg.y, -360, 360));
 		maxYdegCalc= new Vector2(Mathf.Clamp(srY+maxYdeg.x, -360, 360), Mathf.Clamp(srY+maxYdeg.y, -360, 360));
 		orgFOV=camera.fieldOfView;
+		if (targetFOV==0) targetFOV=orgFOV;
 	}
 	  /// <summary>
 	  /// Wraps by at most one turn before clamping, so -370 becomes -10. Values beyond ±720 stay
@@ -114,7 +115,7 @@ public class fixedCamera :  MonoBehaviour {
 		
 		
 		srX=xtargetRotation;
-		srY=ytargetRotation+yshake;
+		srY=ytargetRotation;
 		
 		
 		
